@@ -1,0 +1,84 @@
+using ZenneTo.Services;
+using Rhino;
+using Rhino.PlugIns;
+using Rhino.UI;
+using System;
+using System.Runtime.InteropServices;
+
+namespace Prisatia;
+
+public class PrisatiaPlugin : PlugIn
+{
+	private static readonly Guid panelId = new("A2BAECB6-CD72-4DCA-8D7A-E88C06852C60");
+
+	private static PrisatiaPlugin instance;
+
+	public PrisatiaPlugin()
+	{
+		Instance = this;
+	}
+
+	public static PrisatiaPlugin Instance
+	{
+		get
+		{
+			return instance;
+		}
+		private set
+		{
+			instance = value;
+		}
+	}
+
+	public override PlugInLoadTime LoadTime => PlugInLoadTime.AtStartup;
+
+	protected override LoadReturnCode OnLoad(ref string errorMessage)
+	{
+		Panels.RegisterPanel(Instance, typeof(WpfPanelHost), "Prisatia", PrisatiaSupport.Resources2.PrisatiaLogo());
+		RhinoApp.Idle += new EventHandler(OnRhinoIdle);
+		return base.OnLoad(ref errorMessage);
+	}
+
+	private void OnRhinoIdle(object sender, EventArgs e)
+	{
+		RhinoApp.Idle -= new EventHandler(OnRhinoIdle);
+		try
+		{
+			Panels.OpenPanel(new Guid("A2BAECB6-CD72-4DCA-8D7A-E88C06852C60"));
+		}
+		catch (Exception ex)
+		{
+			RhinoApp.WriteLine("Failed to open Prisatia panel: " + ex);
+		}
+	}
+
+	protected override void OnShutdown()
+	{
+		try
+		{
+			Panels.ClosePanel(panelId);
+		}
+		catch (Exception ex)
+		{
+			RhinoApp.WriteLine("Error closing Prisatia panel: " + ex);
+		}
+		try
+		{
+			StartUpService.Shutdown();
+		}
+		catch (Exception ex2)
+		{
+			RhinoApp.WriteLine("Error shutting down StartUpService: " + ex2);
+		}
+		base.OnShutdown();
+	}
+}
+
+[Guid("A2BAECB6-CD72-4DCA-8D7A-E88C06852C60")]
+public class WpfPanelHost : RhinoWindows.Controls.WpfElementHost
+{
+	public WpfPanelHost()
+	: base(StartUpService.StartApplication(), null)
+	{
+	}
+}

@@ -1,0 +1,57 @@
+using ZenneTo.MVVM.BaseClasses;
+using ZenneTo.MVVM.Models;
+using ZenneTo.MVVM.ViewModels.BlockViewModels.Interfaces;
+using ZenneTo.MVVM.Views.BlockViews.Interfaces;
+using ZenneTo.Services.Interfaces;
+using Rhino;
+using System.Windows.Forms;
+using System.Windows.Input;
+
+namespace ZenneTo.MVVM.ViewModels.BlockViewModels
+{
+    internal class ExportFileTypesBlockViewModel : ViewModelBase, IExportFileTypesBlockViewModel
+    {
+        private ExportSettings exportSettings;
+
+        public ExportSettings ExportSettings
+        {
+            get => exportSettings;
+            private set
+            {
+                exportSettings = value;
+            }
+        }
+        public ICommand SetSaveLocationCommand { get; }
+
+        private IApplicationSettingsService ApplicationSettingsService { get; }
+
+        public ExportFileTypesBlockViewModel(IExportFileTypesBlockView exportFileTypesBlockView,
+                                             IExportSettingsDataAccessService exportSettingsDataAccessService,
+                                             IApplicationSettingsService applicationSettingsService) : base(exportFileTypesBlockView)
+        {
+            this.ExportSettings = exportSettingsDataAccessService.ExportSettings;
+            this.ApplicationSettingsService = applicationSettingsService;
+
+            SetSaveLocationCommand = new RelayCommand(SetSaveLocation, CanSaveLocationBeSet);
+        }
+
+        private void SetSaveLocation(object value)
+        {
+            var FolderDialog = new FolderBrowserDialog
+            {
+                SelectedPath = ExportSettings.SaveLocation
+            };
+
+            if (FolderDialog.ShowDialog() is DialogResult.OK)
+            {
+                RhinoApp.WriteLine($"SaveLocation set to: {FolderDialog.SelectedPath}");
+                ExportSettings.SaveLocation = FolderDialog.SelectedPath;
+                ApplicationSettingsService.PersistApplicationSettings();
+            }
+        }
+        private bool CanSaveLocationBeSet(object value)
+        {
+            return true;
+        }
+    }
+}

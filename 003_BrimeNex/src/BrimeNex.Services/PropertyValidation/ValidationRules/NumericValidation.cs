@@ -1,0 +1,46 @@
+using BrimeNex.Messages;
+using System;
+using System.Globalization;
+using System.Windows.Controls;
+
+namespace BrimeNex.Services.PropertyValidation.ValidationRules
+{
+    internal class NumericValidationRule : ValidationRule
+    {
+        private string ValueName { get; }
+        private float MinValue { get; }
+        private float MaxValue { get; }
+ 
+        public NumericValidationRule(string valueName, float minValue = int.MinValue, float maxValue = int.MaxValue)
+        {
+            ValueName = valueName;
+            MinValue = minValue;
+            MaxValue = maxValue;
+        }
+
+        public override ValidationResult Validate(object value, CultureInfo cultureInfo)
+        {
+            try
+            {
+                var doubleValue = Convert.ToSingle(value, CultureInfo.InvariantCulture);
+
+                if (doubleValue < MinValue)
+                {
+                    return new ValidationResult(false, $"The given {ValueName} was too low to be valid");
+                }
+
+                if (doubleValue > MaxValue)
+                {
+                    return new ValidationResult(false, $"The given {ValueName} was too high to be valid");
+                }
+
+                return ValidationResult.ValidResult;
+
+            }
+            catch (InvalidCastException ice)
+            {
+                return new ValidationResult(false, ice.Message);
+            }
+        }
+    }
+}

@@ -5,6 +5,7 @@ using Rhino.Geometry;
 
 using BrimeNex.Models.PrintOrderModels;
 using BrimeNex.Enumerations;
+using Curve = Rhino.Geometry.Curve;
 
 namespace BrimeNex.Models.Helpers
 {

@@ -1,4 +1,3 @@
-using BrimeNex.Messages;
 using System;
 using System.Globalization;
 using System.Windows.Controls;

@@ -1,4 +1,3 @@
-using BrimeNex.Messages;
 using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Windows.Controls;

@@ -4,6 +4,8 @@ using Rhino.Geometry;
 
 namespace BrimeNex.Models.PrintOrderModels.Subpaths
 {
+    using Curve = Rhino.Geometry.Curve;
+
     /// <summary>
     /// Represents an arc subpath in the print order.
     /// </summary>

@@ -5,6 +5,8 @@ using System;
 
 namespace BrimeNex.Models.PrintOrderModels.Subpaths
 {
+    using Curve = Rhino.Geometry.Curve;
+
     /// <summary>
     /// Represents a line subpath in the print order.
     /// </summary>

@@ -6,6 +6,8 @@ using System.Collections.Generic;
 
 namespace BrimeNex.Models.PrintOrderModels.Subpaths
 {
+    using Curve = Rhino.Geometry.Curve;
+
     /// <summary>
     /// Represents the base class for all different subpaths in the print order.
     /// </summary>

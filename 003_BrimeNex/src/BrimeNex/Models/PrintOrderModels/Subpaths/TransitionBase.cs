@@ -5,6 +5,8 @@ using Rhino.Geometry;
 
 namespace BrimeNex.Models.PrintOrderModels.Subpaths
 {
+    using Curve = Rhino.Geometry.Curve;
+
     /// <summary>
     /// Provides the properties for different derived transition types.
     /// </summary>

@@ -1,0 +1,12 @@
+namespace BrimeNex.Models.Enums
+{
+    /// <summary>
+    /// The axes of the gantry.
+    /// </summary>
+    public enum GantryAxis
+    {
+        X,
+        Y,
+        Z
+    }
+}

@@ -260,3 +260,22 @@ namespace Rhino.Geometry
         }
     }
 }
+
+namespace Rhino.Geometry
+{
+    /// <summary>A circle as a curve; as every curve of this stand-in it is made of straight segments, 64 of them.</summary>
+    public class ArcCurve : Curve
+    {
+        private List<Point3d> corners;
+
+        public ArcCurve(Circle circle)
+        {
+            corners = Enumerable.Range(0, 65).Select(i => circle.Plane.PointAt(
+                circle.Radius * Math.Cos(2 * Math.PI * i / 64), circle.Radius * Math.Sin(2 * Math.PI * i / 64))).ToList();
+        }
+
+        internal override List<Point3d> Corners => corners;
+
+        internal override void SetCorners(List<Point3d> corners) => this.corners = corners;
+    }
+}

@@ -25,6 +25,17 @@ namespace Rhino
     {
         public const double ZeroTolerance = 2.3283064365386963e-10;
         public const double UnsetValue = -1.23432101234321e+308;
+
+        /// <summary>The factor that turns a length in one unit system into the other.</summary>
+        public static double UnitScale(UnitSystem from, UnitSystem to) => MetersPerUnit(from) / MetersPerUnit(to);
+
+        private static double MetersPerUnit(UnitSystem unitSystem) => unitSystem switch
+        {
+            UnitSystem.Millimeters => 0.001,
+            UnitSystem.Centimeters => 0.01,
+            UnitSystem.Inches => 0.0254,
+            _ => 1
+        };
     }
 
     public class RhinoDoc
@@ -44,6 +55,9 @@ namespace Rhino
         public UnitSystem ModelUnitSystem { get; set; } = UnitSystem.Millimeters;
         public double ModelAbsoluteTolerance { get; set; } = 0.001;
 
+        /// <summary>The file name of the document: none, as it was never saved.</summary>
+        public string Name => null;
+
         public static RhinoDoc[] OpenDocuments() => new[] { ActiveDoc };
     }
 
@@ -55,6 +69,16 @@ namespace Rhino
         public static void InvokeOnUiThread(Delegate method, params object[] args) => method.DynamicInvoke(args);
 
         public static void WriteLine(string message) => Console.WriteLine(message);
+    }
+}
+
+namespace Rhino.ApplicationSettings
+{
+    /// <summary>The modelling aids of the application.</summary>
+    public static class ModelAidSettings
+    {
+        public static bool Ortho { get; set; }
+        public static bool Osnap { get; set; }
     }
 }
 
@@ -71,6 +95,17 @@ namespace Rhino.Commands
 
 namespace Rhino.DocObjects
 {
+    [Flags]
+    public enum ObjectType
+    {
+        None = 0,
+        Point = 1,
+        Curve = 4,
+        Surface = 8,
+        Brep = 16,
+        Mesh = 32
+    }
+
     public class ObjectAttributes
     {
         private readonly Dictionary<string, string> userStrings = new Dictionary<string, string>();
@@ -95,6 +130,14 @@ namespace Rhino.DocObjects
         }
     }
 
+    public class ObjectEnumeratorSettings
+    {
+        public bool NormalObjects { get; set; } = true;
+        public bool LockedObjects { get; set; } = true;
+        public bool HiddenObjects { get; set; }
+        public bool ActiveObjects { get; set; } = true;
+    }
+
     public class RhinoObject
     {
         internal RhinoObject(GeometryBase geometry, ObjectAttributes attributes)
@@ -104,23 +147,55 @@ namespace Rhino.DocObjects
             Attributes = attributes ?? new ObjectAttributes();
         }
 
+        private bool isSelected;
+
         public Guid Id { get; }
-        public GeometryBase Geometry { get; }
+        public GeometryBase Geometry { get; internal set; }
         public ObjectAttributes Attributes { get; }
+        public bool IsLocked { get; internal set; }
+
+        public ObjectType ObjectType => Geometry switch
+        {
+            Mesh => ObjectType.Mesh,
+            Brep => ObjectType.Brep,
+            Curve => ObjectType.Curve,
+            Rhino.Geometry.Point => ObjectType.Point,
+            _ => ObjectType.None
+        };
+
+        /// <summary>Selects or unselects the object; returns how many were changed.</summary>
+        public int Select(bool on)
+        {
+            var changed = isSelected != on;
+            isSelected = on;
+            return changed ? 1 : 0;
+        }
     }
 
     public class ObjRef
     {
         private readonly RhinoObject rhinoObject;
+        private readonly Guid objectId;
 
         public ObjRef(RhinoObject rhinoObject)
         {
             this.rhinoObject = rhinoObject;
+            objectId = rhinoObject.Id;
         }
 
-        public Guid ObjectId => rhinoObject.Id;
+        public ObjRef(RhinoDoc doc, Guid objectId)
+        {
+            rhinoObject = doc.Objects.FindId(objectId);
+            this.objectId = objectId;
+        }
 
-        public GeometryBase Geometry() => rhinoObject.Geometry;
+        public Guid ObjectId => objectId;
+
+        public RhinoObject Object() => rhinoObject;
+
+        public GeometryBase Geometry() => rhinoObject?.Geometry;
+
+        public Mesh Mesh() => Geometry() as Mesh;
     }
 
     public class Layer
@@ -132,6 +207,7 @@ namespace Rhino.DocObjects
         public Guid ParentLayerId { get; set; }
         public int Index { get; internal set; } = -1;
         public bool IsDeleted { get; internal set; }
+        public string FullPath { get; internal set; }
     }
 }
 
@@ -141,8 +217,13 @@ namespace Rhino.DocObjects.Tables
     {
         private readonly List<RhinoObject> objects = new List<RhinoObject>();
 
-        public Guid Add(GeometryBase geometry, ObjectAttributes attributes)
+        /// <summary>Adds an object; Guid.Empty when there is no geometry to add.</summary>
+        public Guid Add(GeometryBase geometry, ObjectAttributes attributes = null)
         {
+            if (geometry == null)
+            {
+                return Guid.Empty;
+            }
             // The document keeps its own copy of the attributes, as Rhino does.
             var rhinoObject = new RhinoObject(geometry, attributes?.Duplicate());
             objects.Add(rhinoObject);
@@ -151,15 +232,66 @@ namespace Rhino.DocObjects.Tables
 
         public Guid AddCurve(Curve curve, ObjectAttributes attributes) => Add(curve, attributes);
 
-        public Guid AddPolyline(IEnumerable<Point3d> points, ObjectAttributes attributes) => Add(new PolylineCurve(points), attributes);
+        public Guid AddLine(Line line) => Add(new LineCurve(line));
 
-        public Guid AddPoint(Point3d point, ObjectAttributes attributes) => Add(new Geometry.Point(point), attributes);
+        public Guid AddPolyline(IEnumerable<Point3d> points, ObjectAttributes attributes = null) => Add(new PolylineCurve(points), attributes);
+
+        public Guid AddRectangle(Rectangle3d rectangle) => Add(new PolylineCurve(rectangle.ToPolyline()));
+
+        public Guid AddCircle(Circle circle) => Add(new ArcCurve(circle));
+
+        public Guid AddPoint(Point3d point, ObjectAttributes attributes = null) => Add(new Geometry.Point(point), attributes);
+
+        public Guid AddText(string text, Plane plane, double height, string fontName, bool bold, bool italic, TextJustification justification)
+        {
+            return Add(new TextEntity { PlainText = text, Plane = plane, TextHeight = height });
+        }
+
+        public bool Replace(Guid objectId, Circle circle)
+        {
+            var rhinoObject = FindId(objectId);
+            if (rhinoObject == null)
+            {
+                return false;
+            }
+            rhinoObject.Geometry = new ArcCurve(circle);
+            return true;
+        }
 
         public RhinoObject FindId(Guid id) => objects.FirstOrDefault(o => o.Id == id);
+
+        public GeometryBase FindGeometry(Guid id) => FindId(id)?.Geometry;
+
+        public IEnumerable<RhinoObject> GetObjectList(ObjectEnumeratorSettings settings)
+        {
+            return objects.Where(o => o.IsLocked ? settings.LockedObjects : settings.NormalObjects).ToList();
+        }
+
+        public bool Lock(Guid objectId, bool ignoreLayerMode) => SetLocked(objectId, true);
+
+        public bool Unlock(Guid objectId, bool ignoreLayerMode) => SetLocked(objectId, false);
+
+        /// <summary>Deletes an object; a locked one stays, as in Rhino.</summary>
+        public bool Delete(Guid objectId, bool quiet)
+        {
+            var rhinoObject = FindId(objectId);
+            return rhinoObject != null && !rhinoObject.IsLocked && objects.Remove(rhinoObject);
+        }
 
         public IEnumerator<RhinoObject> GetEnumerator() => objects.GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+
+        private bool SetLocked(Guid objectId, bool isLocked)
+        {
+            var rhinoObject = FindId(objectId);
+            if (rhinoObject == null)
+            {
+                return false;
+            }
+            rhinoObject.IsLocked = isLocked;
+            return true;
+        }
     }
 
     public class LayerTable
@@ -173,7 +305,9 @@ namespace Rhino.DocObjects.Tables
         /// <summary>Adds a copy of the layer; -1 when a layer of that name already stands under the same parent.</summary>
         public int Add(Layer layer)
         {
-            if (FindByFullPath(FullPath(layer), -1) >= 0)
+            var parent = layers.FirstOrDefault(l => l.Id == layer.ParentLayerId && layer.ParentLayerId != Guid.Empty);
+            var fullPath = parent == null ? layer.Name : parent.FullPath + "::" + layer.Name;
+            if (FindByFullPath(fullPath, -1) >= 0)
             {
                 return -1;
             }
@@ -184,7 +318,8 @@ namespace Rhino.DocObjects.Tables
                 IsVisible = layer.IsVisible,
                 ParentLayerId = layer.ParentLayerId,
                 Id = Guid.NewGuid(),
-                Index = layers.Count
+                Index = layers.Count,
+                FullPath = fullPath
             });
             return layers.Count - 1;
         }
@@ -193,20 +328,20 @@ namespace Rhino.DocObjects.Tables
 
         public int FindByFullPath(string layerPath, int notFoundReturnValue)
         {
-            var index = layers.FindIndex(l => !l.IsDeleted && string.Equals(FullPath(l), layerPath, StringComparison.OrdinalIgnoreCase));
+            var index = layers.FindIndex(l => !l.IsDeleted && string.Equals(l.FullPath, layerPath, StringComparison.OrdinalIgnoreCase));
             return index >= 0 ? index : notFoundReturnValue;
+        }
+
+        public bool Delete(int layerIndex, bool quiet)
+        {
+            layers[layerIndex].IsDeleted = true;
+            return true;
         }
 
         public bool Undelete(int layerIndex)
         {
             layers[layerIndex].IsDeleted = false;
             return true;
-        }
-
-        private string FullPath(Layer layer)
-        {
-            var parent = layers.FirstOrDefault(l => l.Id == layer.ParentLayerId && layer.ParentLayerId != Guid.Empty);
-            return parent == null ? layer.Name : FullPath(parent) + "::" + layer.Name;
         }
     }
 

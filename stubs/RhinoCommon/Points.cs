@@ -189,11 +189,43 @@ namespace Rhino.Geometry
 
         public Point3d Center { get; set; }
         public double Radius { get; set; }
+        public double Diameter => 2 * Radius;
+
+        /// <summary>The plane of a circle lying level in the world's XY plane.</summary>
+        public Plane Plane => new Plane(Center, Center + new Vector3d(1, 0, 0), Center + new Vector3d(0, 1, 0));
 
         /// <summary>The box of a circle lying level in the world's XY plane.</summary>
         public BoundingBox BoundingBox => new BoundingBox(
             new Point3d(Center.X - Radius, Center.Y - Radius, Center.Z),
             new Point3d(Center.X + Radius, Center.Y + Radius, Center.Z));
+    }
+
+    public struct Rectangle3d
+    {
+        private readonly double x0;
+        private readonly double y0;
+        private readonly double x1;
+        private readonly double y1;
+
+        /// <summary>The rectangle in the plane that has the two points, projected into it, at opposite corners.</summary>
+        public Rectangle3d(Plane plane, Point3d cornerA, Point3d cornerB)
+        {
+            Plane = plane;
+            var a = cornerA - plane.Origin;
+            var b = cornerB - plane.Origin;
+            x0 = a.X * plane.XAxis.X + a.Y * plane.XAxis.Y + a.Z * plane.XAxis.Z;
+            y0 = a.X * plane.YAxis.X + a.Y * plane.YAxis.Y + a.Z * plane.YAxis.Z;
+            x1 = b.X * plane.XAxis.X + b.Y * plane.XAxis.Y + b.Z * plane.XAxis.Z;
+            y1 = b.X * plane.YAxis.X + b.Y * plane.YAxis.Y + b.Z * plane.YAxis.Z;
+        }
+
+        public Plane Plane { get; }
+
+        /// <summary>The four corners and the first again, closing the rectangle.</summary>
+        public Polyline ToPolyline() => new Polyline(new[]
+        {
+            Plane.PointAt(x0, y0), Plane.PointAt(x1, y0), Plane.PointAt(x1, y1), Plane.PointAt(x0, y1), Plane.PointAt(x0, y0)
+        });
     }
 
     public class Polyline : List<Point3d>

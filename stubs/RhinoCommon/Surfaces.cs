@@ -90,3 +90,37 @@ namespace Rhino.Geometry.Intersect
         }
     }
 }
+
+namespace Rhino.Geometry
+{
+    /// <summary>A mesh. Only Rhino's kernel remeshes: QuadRemesh answers as Rhino does when it fails.</summary>
+    public class Mesh : GeometryBase
+    {
+        public override BoundingBox GetBoundingBox(bool accurate) => BoundingBox.Empty;
+
+        public Mesh QuadRemesh(QuadRemeshParameters parameters) => null;
+    }
+
+    /// <summary>A SubD. Only Rhino's kernel builds one: CreateFromMesh answers as Rhino does when it fails.</summary>
+    public class SubD : GeometryBase
+    {
+        public override BoundingBox GetBoundingBox(bool accurate) => BoundingBox.Empty;
+
+        public static SubD CreateFromMesh(Mesh mesh) => null;
+    }
+
+    public enum TextJustification
+    {
+        TopLeft = 262145
+    }
+
+    /// <summary>A text in the document, kept as it was given.</summary>
+    public class TextEntity : GeometryBase
+    {
+        public string PlainText { get; set; }
+        public Plane Plane { get; set; }
+        public double TextHeight { get; set; }
+
+        public override BoundingBox GetBoundingBox(bool accurate) => new BoundingBox(Plane.Origin, Plane.Origin);
+    }
+}

@@ -33,19 +33,19 @@ namespace ZenneTo.Services
             List<FileType> filesToExport = new List<FileType>();
             if (ExportSettings.SysIsEnabled)
             {
-                filesToExport.Add(FileType.PostExecutionFile);
+                filesToExport.Add(FileType.Sys);
             }
             if (ExportSettings.JsonIsEnabled)
             {
-                filesToExport.Add(FileType.JsonFile);
+                filesToExport.Add(FileType.Json);
             }
             if (ExportSettings.GcodeIsEnabled)
             {
-                filesToExport.Add(FileType.GCodeFile);
+                filesToExport.Add(FileType.Gcode);
             }
             if (isMpfFeatureEnabled)
             {
-                filesToExport.Add(FileType.MpfFile);
+                filesToExport.Add(FileType.Mpf);
             }
             return filesToExport;
         }

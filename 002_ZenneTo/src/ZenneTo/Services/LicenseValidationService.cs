@@ -10,6 +10,8 @@ using Newtonsoft.Json;
 
 namespace ZenneTo.Services
 {
+    using Helpers = SKM.V3.Methods.Helpers;
+
     internal class LicenseValidationService : NotifyPropertyChangedBase, ILicenseValidationService
     {
         private KeyValidationResultMessage licenseValidationStatus;
@@ -71,7 +73,7 @@ namespace ZenneTo.Services
                         if (licenseKey.HasNotExpired(false, true).IsValid())
                         {
                             licenseKey.SaveToFile(CachedLicenseName);
-                            LicenseValidationStatus = new KeyValidationResultMessage(GetSuccesMessageForKey(licenseKey), KeyValidationResultStatus.SUCCES, licenseKey);
+                            LicenseValidationStatus = new KeyValidationResultMessage(GetSuccesMessageForKey(licenseKey), KeyValidationResultStatus.SUCCESS_OK, licenseKey);
                             return;
                         }
                         else
@@ -82,7 +84,7 @@ namespace ZenneTo.Services
                     else
                     {
                         licenseKey.SaveToFile(CachedLicenseName);
-                        LicenseValidationStatus = new KeyValidationResultMessage("Validated", KeyValidationResultStatus.SUCCES, licenseKey);
+                        LicenseValidationStatus = new KeyValidationResultMessage("Validated", KeyValidationResultStatus.SUCCESS_OK, licenseKey);
                         return;
                     }
                 else

@@ -1,10 +1,8 @@
 using Rhino;
-using Rhino.Runtime.InProcess;
 using System.Windows;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using BrimeNex.Enumerations;
-using BrimeNex.Models.PrisatiaGeometry;
 using BrimeNex.Models.Helpers;
 using BrimeNex.Models.PrintOrderModels;
 using BrimeNex.Services;
@@ -13,12 +11,9 @@ using ZenneTo.MVVM.ViewModels.Interfaces;
 using ZenneTo.MVVM.Views.Interfaces;
 using ZenneTo.Services.Interfaces;
 using ZenneTo.MVVM.Enumerations;
-using Rhino.Geometry.Collections;
 using System.Drawing;
 using Rhino.DocObjects;
-using Rhino.Display;
 using BrimeNex.PrisatiaFeatures;
-using BrimeNex.PrisatiaFeatures.Track;
 using Rhino.Geometry;
 
 namespace ZenneTo.Services

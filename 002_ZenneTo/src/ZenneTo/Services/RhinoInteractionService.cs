@@ -9,6 +9,7 @@ using Rhino.DocObjects;
 using Rhino.Geometry;
 using Rhino.Input;
 using Rhino.Input.Custom;
+using ApplicationSettings = Rhino.ApplicationSettings;
 using System.Collections.ObjectModel;
 
 namespace ZenneTo.Services;

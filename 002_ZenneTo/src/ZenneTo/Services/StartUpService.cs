@@ -1,4 +1,3 @@
-using BrimeNex.Models.ApplicationSettings;
 using ZenneTo.IoC;
 using ZenneTo.MVVM.ViewModels;
 using ZenneTo.MVVM.ViewModels.Interfaces;

@@ -28,12 +28,12 @@ internal class GantryRobotBlockViewModel : FeatureBlockViewModelBase, IGantryRob
     {
         if (e.PropertyName == nameof(GantryRobot.IsEnabled) && this.GantryRobot.IsEnabled)
         {
-            this.PrintOrderDataAccessService.PrintOrder.PrintSettings.PrintMode = PrintMode.GantryOnly;
+            this.PrintOrderDataAccessService.PrintOrder.PrintSettings.PrintMode = PrintMode.Gantry;
         }
 
         if (e.PropertyName == nameof(GantryRobot.IsEnabled) && !this.GantryRobot.IsEnabled)
         {
-            this.PrintOrderDataAccessService.PrintOrder.PrintSettings.PrintMode = PrintMode.RobotArmOnly;
+            this.PrintOrderDataAccessService.PrintOrder.PrintSettings.PrintMode = PrintMode.SplitLevel;
         }
     }
 }

@@ -1,4 +1,4 @@
-using BrimeNex.PrisatiaFeatures.MPFFeature;
+using BrimeNex.PrisatiaFeatures.MpfFeature;
 using BrimeNex.Models.PrintOrderModels;
 using ZenneTo.Helpers;
 using ZenneTo.MVVM.BaseClasses;

@@ -129,6 +129,7 @@ internal class ObjectManagerBlockViewModel : ViewModelBase, IObjectManagerBlockV
         try
         {
             this.PrintOrder.PrintSettings.StartingPointGuid = this.RhinoInteractionService.AddStartpoint(this.PrintOrderDataAccessService.PrintOrder, this.PrintOrderDataAccessService.PrintOrder.PrintSettings.StartingPointGuid);
+            this.StartingPointCoordinates = this.Rhino3DPointToReadableString(this.PrintOrder.PrintSettings.StartingPoint);
 
             RhinoApp.WriteLine($"Startpoint set at: " +
                                $"[ X :{Round(this.PrintOrder.PrintSettings.StartingPoint.X, 2)} " +

@@ -93,7 +93,7 @@ namespace ZenneTo.MVVM.ViewModels
 
             LicenseValidationService.PropertyChanged += LicenseValidationService_PropertyChanged;
             this.PrintOrder.PropertyChanged += PrintOrder_PropertyChanged;
-            LicenseValidationService.UpdateLicenseInformation(ApplicationSettingsService.ApplicationSettings!.CachedLicenseKey!, isInitialLoad: true);
+            LicenseValidationService.UpdateLicenseInformation(ApplicationSettingsService.ApplicationSettings!.CachedLicenseKey!, checkForCachedLicense: true);
 
             // Set the default view to the ObjectManagerView
             this.ObjectManagerViewModel.IsSelected = true;
@@ -136,7 +136,7 @@ namespace ZenneTo.MVVM.ViewModels
 
             try
             {
-                PrintOrder.SliceStatus = SliceStatus.None;
+                PrintOrder.SliceStatus = SliceStatus.StartingProcess;
                 double tolerance = RhinoInteractionService.RhinoDocument.ModelAbsoluteTolerance;
                 await Task.Run(() => SlicingService.SlicePrintOrder(PrintOrder, tolerance));
             }
@@ -226,7 +226,7 @@ namespace ZenneTo.MVVM.ViewModels
             if (e.PropertyName == nameof(PrintOrder.SliceStatus))
             {
                 // If slicing is completed (SliceStatus.SubPathGeneration), show 100%
-                if (PrintOrder.SliceStatus == SliceStatus.SubPathGeneration)
+                if (PrintOrder.SliceStatus == SliceStatus.SlicingCompleted)
                 {
                     RhinoApp.WriteLine($"Slicing: 100% - slicing completed, saving files.");
                     return;
@@ -241,12 +241,12 @@ namespace ZenneTo.MVVM.ViewModels
         {
             return sliceStatus switch
             {
-                SliceStatus.None => "preparing slicing input",
-                SliceStatus.SlicingCompleted => "generated slices",
-                SliceStatus.SequenceGeneration => "ordered print sequence",
-                SliceStatus.TransitionGeneration => "generated transitions",
-                SliceStatus.SubPathGeneration => "generated subpaths",
-                SliceStatus.PixelGeneration => "generated pixels",
+                SliceStatus.StartingProcess => "preparing slicing input",
+                SliceStatus.GeneratedSlices => "generated slices",
+                SliceStatus.ProcessedPrintSequence => "ordered print sequence",
+                SliceStatus.GeneratedTransitions => "generated transitions",
+                SliceStatus.GeneratedSubpaths => "generated subpaths",
+                SliceStatus.GeneratedPixels => "generated pixels",
                 _ => sliceStatus.ToString(),
             };
         }

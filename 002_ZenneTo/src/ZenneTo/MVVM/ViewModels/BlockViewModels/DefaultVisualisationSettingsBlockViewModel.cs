@@ -31,11 +31,11 @@ namespace ZenneTo.MVVM.ViewModels.BlockViewModels
         public ICommand TransitionsLayerColorPickerCommand { get; }
         public ICommand PixelsLayerColorPickerCommand { get; }
 
-        public SolidColorBrush ToolpathsLayerColor { get => toolpathsLayerColor; set => SetProperty(ref toolpathsLayerColor, value); }
-        public SolidColorBrush CurvesLayerColor { get => curvesLayerColor; set => SetProperty(ref curvesLayerColor, value); }
-        public SolidColorBrush DirectionsLayerColor { get => directionsLayerColor; set => SetProperty(ref directionsLayerColor, value); }
-        public SolidColorBrush TransitionsLayerColor { get => transitionsLayerColor; set => SetProperty(ref transitionsLayerColor, value); }
-        public SolidColorBrush PixelsLayerColor { get => pixelsLayerColor; set => SetProperty(ref pixelsLayerColor, value); }
+        public SolidColorBrush ToolpathsLayerColor { get => toolpathsLayerColor; set => SetProperty(value, ref toolpathsLayerColor); }
+        public SolidColorBrush CurvesLayerColor { get => curvesLayerColor; set => SetProperty(value, ref curvesLayerColor); }
+        public SolidColorBrush DirectionsLayerColor { get => directionsLayerColor; set => SetProperty(value, ref directionsLayerColor); }
+        public SolidColorBrush TransitionsLayerColor { get => transitionsLayerColor; set => SetProperty(value, ref transitionsLayerColor); }
+        public SolidColorBrush PixelsLayerColor { get => pixelsLayerColor; set => SetProperty(value, ref pixelsLayerColor); }
 
         private IApplicationSettingsService ApplicationSettingsService { get; }
 

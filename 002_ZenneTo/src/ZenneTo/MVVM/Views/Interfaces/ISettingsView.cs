@@ -1,0 +1,9 @@
+namespace ZenneTo.MVVM.Views.Interfaces
+{
+    /// <summary>
+    /// The view of the settings.
+    /// </summary>
+    public interface ISettingsView : IView
+    {
+    }
+}

@@ -63,12 +63,18 @@ namespace Rhino
 
     public static class RhinoApp
     {
+        /// <summary>Raised when Rhino has nothing to do.</summary>
+        public static event EventHandler Idle;
+
         /// <summary>Everything runs on the caller's thread here.</summary>
         public static bool InvokeRequired => false;
 
         public static void InvokeOnUiThread(Delegate method, params object[] args) => method.DynamicInvoke(args);
 
         public static void WriteLine(string message) => Console.WriteLine(message);
+
+        /// <summary>The host's side: raises Idle, as Rhino does when it has nothing to do.</summary>
+        public static void RaiseIdle() => Idle?.Invoke(null, EventArgs.Empty);
     }
 }
 

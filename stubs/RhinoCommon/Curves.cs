@@ -23,8 +23,15 @@ namespace Rhino.Geometry
 
     public abstract class Curve : GeometryBase
     {
+        private List<Point3d> corners;
+
+        protected Curve(IEnumerable<Point3d> corners)
+        {
+            this.corners = corners.ToList();
+        }
+
         /// <summary>The corners of the curve, in order.</summary>
-        internal abstract List<Point3d> Corners { get; }
+        internal virtual List<Point3d> Corners => corners;
 
         public Point3d PointAtStart => Corners.Count == 0 ? Point3d.Unset : Corners[0];
         public Point3d PointAtEnd => Corners.Count == 0 ? Point3d.Unset : Corners[^1];
@@ -34,25 +41,28 @@ namespace Rhino.Geometry
 
         public double GetLength()
         {
+            var corners = Corners;
             var length = 0.0;
-            for (var i = 1; i < Corners.Count; i++)
+            for (var i = 1; i < corners.Count; i++)
             {
-                length += Corners[i - 1].DistanceTo(Corners[i]);
+                length += corners[i - 1].DistanceTo(corners[i]);
             }
             return length;
         }
 
         public Point3d PointAt(double t)
         {
-            var i = Math.Clamp((int)Math.Floor(t), 0, Corners.Count - 2);
+            var corners = Corners;
+            var i = SegmentIndex(t, corners);
             var f = Math.Clamp(t - i, 0, 1);
-            return Corners[i] + (Corners[i + 1] - Corners[i]) * f;
+            return corners[i] + (corners[i + 1] - corners[i]) * f;
         }
 
         public Vector3d TangentAt(double t)
         {
-            var i = Math.Clamp((int)Math.Floor(t), 0, Corners.Count - 2);
-            var tangent = Corners[i + 1] - Corners[i];
+            var corners = Corners;
+            var i = SegmentIndex(t, corners);
+            var tangent = corners[i + 1] - corners[i];
             tangent.Unitize();
             return tangent;
         }
@@ -61,15 +71,15 @@ namespace Rhino.Geometry
 
         public bool ClosestPoint(Point3d testPoint, out double t)
         {
+            var corners = Corners;
             t = 0;
             var closestDistance = double.MaxValue;
-            for (var i = 0; i < Corners.Count - 1; i++)
+            for (var i = 0; i < corners.Count - 1; i++)
             {
-                var segment = Corners[i + 1] - Corners[i];
-                var squaredLength = segment.X * segment.X + segment.Y * segment.Y + segment.Z * segment.Z;
-                var toPoint = testPoint - Corners[i];
-                var f = squaredLength == 0 ? 0 : Math.Clamp((toPoint.X * segment.X + toPoint.Y * segment.Y + toPoint.Z * segment.Z) / squaredLength, 0, 1);
-                var distance = testPoint.DistanceTo(Corners[i] + segment * f);
+                var segment = corners[i + 1] - corners[i];
+                var squaredLength = segment * segment;
+                var f = squaredLength == 0 ? 0 : Math.Clamp((testPoint - corners[i]) * segment / squaredLength, 0, 1);
+                var distance = testPoint.DistanceTo(corners[i] + segment * f);
                 if (distance < closestDistance)
                 {
                     closestDistance = distance;
@@ -94,10 +104,11 @@ namespace Rhino.Geometry
 
         public Curve[] Split(double t)
         {
-            var i = Math.Clamp((int)Math.Floor(t), 0, Corners.Count - 2);
+            var corners = Corners;
+            var i = SegmentIndex(t, corners);
             var splitPoint = PointAt(t);
-            var first = Corners.Take(i + 1).Append(splitPoint).ToList();
-            var second = Corners.Skip(i + 1).Prepend(splitPoint).ToList();
+            var first = corners.Take(i + 1).Append(splitPoint).ToList();
+            var second = corners.Skip(i + 1).Prepend(splitPoint).ToList();
             return new Curve[] { new PolylineCurve(first), new PolylineCurve(second) };
         }
 
@@ -108,9 +119,10 @@ namespace Rhino.Geometry
             {
                 return false;
             }
-            var i = Math.Clamp((int)Math.Floor(t), 0, Corners.Count - 2);
+            var corners = Corners;
+            var i = SegmentIndex(t, corners);
             var seam = PointAt(t);
-            var loop = Corners.Skip(i + 1).Concat(Corners.Skip(1).Take(i)).Prepend(seam).Append(seam).ToList();
+            var loop = corners.Skip(i + 1).Concat(corners.Skip(1).Take(i)).Prepend(seam).Append(seam).ToList();
             SetCorners(loop.Where((p, index) => index == 0 || p.DistanceTo(loop[index - 1]) > RhinoMath.ZeroTolerance).ToList());
             return true;
         }
@@ -128,10 +140,11 @@ namespace Rhino.Geometry
             {
                 return CurveOrientation.Undefined;
             }
+            var corners = Corners;
             var area = 0.0;
-            for (var i = 0; i < Corners.Count - 1; i++)
+            for (var i = 0; i < corners.Count - 1; i++)
             {
-                area += Corners[i].X * Corners[i + 1].Y - Corners[i + 1].X * Corners[i].Y;
+                area += corners[i].X * corners[i + 1].Y - corners[i + 1].X * corners[i].Y;
             }
             return area > 0 ? CurveOrientation.CounterClockwise : area < 0 ? CurveOrientation.Clockwise : CurveOrientation.Undefined;
         }
@@ -142,13 +155,13 @@ namespace Rhino.Geometry
 
         public bool IsLinear()
         {
-            var direction = PointAtEnd - PointAtStart;
+            var start = PointAtStart;
+            var direction = PointAtEnd - start;
             direction.Unitize();
             return Corners.All(p =>
             {
-                var offset = p - PointAtStart;
-                var along = offset.X * direction.X + offset.Y * direction.Y + offset.Z * direction.Z;
-                return (offset + direction * -along).Length <= RhinoMath.ZeroTolerance;
+                var offset = p - start;
+                return (offset + direction * -(offset * direction)).Length <= RhinoMath.ZeroTolerance;
             });
         }
 
@@ -164,59 +177,53 @@ namespace Rhino.Geometry
             return inputCurves.ToArray();
         }
 
-        internal abstract void SetCorners(List<Point3d> corners);
+        internal virtual void SetCorners(List<Point3d> corners) => this.corners = corners;
+
+        /// <summary>The index of the segment that parameter t lies on.</summary>
+        private static int SegmentIndex(double t, List<Point3d> corners) => Math.Clamp((int)Math.Floor(t), 0, corners.Count - 2);
 
         private double ParameterAtLength(double length)
         {
+            var corners = Corners;
             var travelled = 0.0;
-            for (var i = 0; i < Corners.Count - 1; i++)
+            for (var i = 0; i < corners.Count - 1; i++)
             {
-                var segmentLength = Corners[i].DistanceTo(Corners[i + 1]);
+                var segmentLength = corners[i].DistanceTo(corners[i + 1]);
                 if (travelled + segmentLength >= length && segmentLength > 0)
                 {
                     return i + Math.Max(0, length - travelled) / segmentLength;
                 }
                 travelled += segmentLength;
             }
-            return Corners.Count - 1;
+            return corners.Count - 1;
         }
     }
 
     public class PolylineCurve : Curve
     {
-        private List<Point3d> corners;
-
-        public PolylineCurve(IEnumerable<Point3d> points)
+        public PolylineCurve(IEnumerable<Point3d> points) : base(points)
         {
-            corners = points.ToList();
         }
-
-        internal override List<Point3d> Corners => corners;
-
-        internal override void SetCorners(List<Point3d> corners) => this.corners = corners;
     }
 
     public class LineCurve : Curve
     {
-        private Line line;
-
-        public LineCurve(Point3d from, Point3d to) : this(new Line(from, to))
+        public LineCurve(Point3d from, Point3d to) : base(new[] { from, to })
         {
         }
 
-        public LineCurve(Line line)
+        public LineCurve(Line line) : this(line.From, line.To)
         {
-            this.line = line;
         }
-
-        internal override List<Point3d> Corners => new List<Point3d> { line.From, line.To };
-
-        internal override void SetCorners(List<Point3d> corners) => line = new Line(corners[0], corners[^1]);
     }
 
     public class PolyCurve : Curve
     {
         private readonly List<Curve> segments = new List<Curve>();
+
+        public PolyCurve() : base(Enumerable.Empty<Point3d>())
+        {
+        }
 
         internal override List<Point3d> Corners
         {
@@ -266,16 +273,9 @@ namespace Rhino.Geometry
     /// <summary>A circle as a curve; as every curve of this stand-in it is made of straight segments, 64 of them.</summary>
     public class ArcCurve : Curve
     {
-        private List<Point3d> corners;
-
-        public ArcCurve(Circle circle)
+        public ArcCurve(Circle circle) : base(Enumerable.Range(0, 65).Select(i => circle.Plane.PointAt(
+            circle.Radius * Math.Cos(2 * Math.PI * i / 64), circle.Radius * Math.Sin(2 * Math.PI * i / 64))))
         {
-            corners = Enumerable.Range(0, 65).Select(i => circle.Plane.PointAt(
-                circle.Radius * Math.Cos(2 * Math.PI * i / 64), circle.Radius * Math.Sin(2 * Math.PI * i / 64))).ToList();
         }
-
-        internal override List<Point3d> Corners => corners;
-
-        internal override void SetCorners(List<Point3d> corners) => this.corners = corners;
     }
 }

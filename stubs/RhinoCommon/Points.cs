@@ -68,13 +68,15 @@ namespace Rhino.Geometry
             var cos = Math.Cos(angleRadians);
             var sin = Math.Sin(angleRadians);
             var cross = new Vector3d(k.Y * Z - k.Z * Y, k.Z * X - k.X * Z, k.X * Y - k.Y * X);
-            var dot = k.X * X + k.Y * Y + k.Z * Z;
-            this = this * cos + cross * sin + k * (dot * (1 - cos));
+            this = this * cos + cross * sin + k * (k * this * (1 - cos));
             return true;
         }
 
         public static Vector3d operator *(Vector3d v, double factor) => new Vector3d(v.X * factor, v.Y * factor, v.Z * factor);
         public static Vector3d operator *(double factor, Vector3d v) => v * factor;
+
+        /// <summary>The dot product.</summary>
+        public static double operator *(Vector3d a, Vector3d b) => a.X * b.X + a.Y * b.Y + a.Z * b.Z;
         public static Vector3d operator /(Vector3d v, double divisor) => new Vector3d(v.X / divisor, v.Y / divisor, v.Z / divisor);
         public static Vector3d operator +(Vector3d a, Vector3d b) => new Vector3d(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
     }
@@ -122,8 +124,7 @@ namespace Rhino.Geometry
             XAxis = xPoint - origin;
             XAxis.Unitize();
             var toY = yPoint - origin;
-            var along = XAxis.X * toY.X + XAxis.Y * toY.Y + XAxis.Z * toY.Z;
-            YAxis = toY + XAxis * -along;
+            YAxis = toY + XAxis * -(XAxis * toY);
             YAxis.Unitize();
         }
 
@@ -213,10 +214,10 @@ namespace Rhino.Geometry
             Plane = plane;
             var a = cornerA - plane.Origin;
             var b = cornerB - plane.Origin;
-            x0 = a.X * plane.XAxis.X + a.Y * plane.XAxis.Y + a.Z * plane.XAxis.Z;
-            y0 = a.X * plane.YAxis.X + a.Y * plane.YAxis.Y + a.Z * plane.YAxis.Z;
-            x1 = b.X * plane.XAxis.X + b.Y * plane.XAxis.Y + b.Z * plane.XAxis.Z;
-            y1 = b.X * plane.YAxis.X + b.Y * plane.YAxis.Y + b.Z * plane.YAxis.Z;
+            x0 = a * plane.XAxis;
+            y0 = a * plane.YAxis;
+            x1 = b * plane.XAxis;
+            y1 = b * plane.YAxis;
         }
 
         public Plane Plane { get; }

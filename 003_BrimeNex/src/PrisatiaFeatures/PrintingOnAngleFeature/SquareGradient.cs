@@ -10,18 +10,17 @@ namespace BrimeNex.PrisatiaFeatures.PrintingOnAngleFeature
 {
   public class SquareGradient : Gradient
   {
-    private Line line;
-    private BoundingBox rectangleBox;
-    private DrawArrowHead arrowHead;
+    private readonly Line line;
+    private readonly BoundingBox rectangleBox;
 
     public SquareGradient(double offsetX, double offsetY, double startVerticalGradient, double endVerticalGradient, IEnumerable<Guid> gradientGuids, Line line, RhinoObject rectangle, DrawArrowHead arrowHead) : base(offsetX, offsetY, startVerticalGradient, endVerticalGradient, gradientGuids)
     {
       this.line = line;
       this.rectangleBox = rectangle.Geometry.GetBoundingBox(true);
-      this.arrowHead = arrowHead;
+      this.ArrowHead = arrowHead;
     }
 
-    public DrawArrowHead ArrowHead { get => arrowHead; }
+    public DrawArrowHead ArrowHead { get; }
 
     public override Guid[] Dispose()
     {
@@ -36,6 +35,8 @@ namespace BrimeNex.PrisatiaFeatures.PrintingOnAngleFeature
       var directionX = this.line.ToX - this.line.FromX;
       var directionY = this.line.ToY - this.line.FromY;
       var squaredLength = directionX * directionX + directionY * directionY;
+      var offsetX = MathService.DegreeToRadian(this.OffsetXDegrees);
+      var offsetY = MathService.DegreeToRadian(this.OffsetYDegrees);
 
       foreach (var pixel in pixels)
       {
@@ -46,8 +47,6 @@ namespace BrimeNex.PrisatiaFeatures.PrintingOnAngleFeature
 
         var gradient = Math.Clamp(((pixel.X - this.line.FromX) * directionX + (pixel.Y - this.line.FromY) * directionY) / squaredLength, 0, 1);
         var zGradient = this.CalculateVerticalGradient(pixel, this.rectangleBox);
-        var offsetX = MathService.DegreeToRadian(this.OffsetXDegrees);
-        var offsetY = MathService.DegreeToRadian(this.OffsetYDegrees);
         var oldRx = pixel.Rx;
         var oldRy = pixel.Ry;
 

@@ -225,7 +225,7 @@ namespace ZenneTo.MVVM.ViewModels
 
             if (e.PropertyName == nameof(PrintOrder.SliceStatus))
             {
-                // If slicing is completed (SliceStatus.SubPathGeneration), show 100%
+                // If slicing is completed (SliceStatus.SlicingCompleted), show 100%
                 if (PrintOrder.SliceStatus == SliceStatus.SlicingCompleted)
                 {
                     RhinoApp.WriteLine($"Slicing: 100% - slicing completed, saving files.");

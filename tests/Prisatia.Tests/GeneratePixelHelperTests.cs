@@ -24,6 +24,12 @@ namespace Prisatia.Tests
         }
 
         [Fact]
+        public void CalculateSegmentLength_CurveShorterThanHalfASlice_KeepsTheSliceLength()
+        {
+            Assert.Equal(4, GeneratePixelHelper.CalculateSegmentLength(1, 4));
+        }
+
+        [Fact]
         public void PointToPixel_TakesTheTangentAnglesAndRotatesZ()
         {
             var pixel = GeneratePixelHelper.PointToPixel(Segment.PointAtEnd, Segment, true, PixelType.NormalPixel);

@@ -244,7 +244,7 @@ namespace BrimeNex.Services
             output.AppendLine("extruderspeed(0,0,1)");
             /*----- position the robot -----*/
             output.AppendLine("G1 A-180 B0 C60 F6000");
-            output.AppendLine($"G1 X{printOrder.Pixels.First().X} y{printOrder.Pixels.First().Y} z400 F12000");
+            output.AppendLine($"G1 X{printOrder.Pixels.First().X.ToString(CultureInfo.InvariantCulture)} y{printOrder.Pixels.First().Y.ToString(CultureInfo.InvariantCulture)} z400 F12000");
             output.AppendLine("G1 Z1.5 F5000");
             output.AppendLine("M0");
             /*---  --- print ---  ---*/
@@ -293,7 +293,7 @@ namespace BrimeNex.Services
             output.AppendLine("\nH[10]=1");
             output.AppendLine("G91");
             output.AppendLine(";STOPRE");
-            output.AppendLine($"G1 X{printOrder.Pixels.First().X} y{printOrder.Pixels.First().Y} z200");
+            output.AppendLine($"G1 X{printOrder.Pixels.First().X.ToString(CultureInfo.InvariantCulture)} y{printOrder.Pixels.First().Y.ToString(CultureInfo.InvariantCulture)} z200");
             output.AppendLine("M30");
 
             return new OutputFile(saveLocation, output.ToString(), FileType.Mpf, exportMethod);

@@ -61,7 +61,7 @@ internal class ProcessPrintSequenceService
     private static PrintOrder ProcessSplitLayerPrintSequence(PrintOrder printOrder)
     {
         var toolpathCombined = CombineToolpathsForSplitLayer(printOrder.Toolpaths.ToList(), printOrder.PrintSettings.StartingPoint);
-        FindNextCurveFromGivenPoint(toolpathCombined.Slices.First().Curves, printOrder.PrintSettings.StartingPoint);
+        SetCurveToFirstIndexInSlice(FindNextCurveFromGivenPoint(toolpathCombined.Slices.First().Curves, printOrder.PrintSettings.StartingPoint));
         toolpathCombined = OrderToolpath(toolpathCombined, PrintMode.SplitLevel);
         
         printOrder.Toolpaths.Clear();
@@ -217,8 +217,8 @@ internal class ProcessPrintSequenceService
             double dist;
             if (!tempCurve.RhinoCurve.IsClosed)
             {
-                // eliminate curves from own compoundcurve/toolpath, curve.ParentToolpath is same reference as curCurve.ParentToolpath when curves are from same toolpath
-                if (tempCurve.ParentToolpath == curCurve.ParentToolpath)
+                // eliminate curves from own compoundcurve/toolpath while a closed curve or a curve of another toolpath is left, curve.ParentToolpath is same reference as curCurve.ParentToolpath when curves are from same toolpath
+                if (tempCurve.ParentToolpath == curCurve.ParentToolpath && curves.Any(c => c.RhinoCurve.IsClosed || c.ParentToolpath != curCurve.ParentToolpath))
                 {
                     continue;
                 }

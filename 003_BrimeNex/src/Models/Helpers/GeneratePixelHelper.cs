@@ -58,7 +58,7 @@ namespace BrimeNex.Models.Helpers
       else
       {
         var division = (int)(curveLength / sliceLength);
-        var adjustedLength = tmp / division;
+        var adjustedLength = division == 0 ? 0 : tmp / division;
         return sliceLength + adjustedLength;
       }
     }

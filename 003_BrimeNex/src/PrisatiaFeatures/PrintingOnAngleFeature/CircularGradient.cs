@@ -67,7 +67,13 @@ namespace BrimeNex.PrisatiaFeatures.PrintingOnAngleFeature
 
       var quandrant = CalculateQuadrantFactor(deltaX, deltaY);
 
-      return (float)Math.Tanh((float)Math.Abs((deltaY / deltaX))) + quandrant;
+      var angle = (float)Math.Atan((float)Math.Abs((deltaY / deltaX)));
+      // In the second and fourth quadrants the angle to the axis is mirrored before the quadrant factor is added
+      if (deltaX * deltaY < 0)
+      {
+        angle = (float)(Math.PI / 2) - angle;
+      }
+      return angle + quandrant;
     }
 
     private double CalculateVectorAngleForExceptions(double deltaX, double deltaY)

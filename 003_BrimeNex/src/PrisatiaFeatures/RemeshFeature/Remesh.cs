@@ -37,10 +37,10 @@ namespace BrimeNex.PrisatiaFeatures.RemeshFeature
 
     public override void Reset()
     {
-      this.adaptiveQuadCount = true;
-      this.adaptiveSize = 50;
-      this.detectHardEdges = true;
-      this.targetQuadCount = 2000;
+      this.AdaptiveQuadCount = true;
+      this.AdaptiveSize = 50;
+      this.DetectHardEdges = true;
+      this.TargetQuadCount = 2000;
     }
   }
 }

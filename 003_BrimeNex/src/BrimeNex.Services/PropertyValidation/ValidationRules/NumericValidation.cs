@@ -36,7 +36,7 @@ namespace BrimeNex.Services.PropertyValidation.ValidationRules
                 return ValidationResult.ValidResult;
 
             }
-            catch (InvalidCastException ice)
+            catch (Exception ice) when (ice is InvalidCastException or FormatException or OverflowException)
             {
                 return new ValidationResult(false, ice.Message);
             }

@@ -40,10 +40,11 @@ namespace BrimeNex.Services
                     // Iterate through curves
                     foreach (var curve in slice.Curves)
                     {
-                        // Shorten closed curves to leave room for the transition within the same toolpath
+                        // Shorten closed curves to leave room for the slice transition within the same toolpath
                         if (curve.RhinoCurve.IsClosed &&
                             curve.Next != null &&
-                            curve.ParentToolpath == curve.Next.ParentToolpath)
+                            curve.ParentToolpath == curve.Next.ParentToolpath &&
+                            curve.ParentSlice != curve.Next.ParentSlice)
                         {
                             CreateTransitionGap(curve, printOrder.PrintSettings.TransitionWidth);
                         }

@@ -139,6 +139,7 @@ namespace BrimeNex.Models.PrintOrderModels
         public PrintSettings DeepCopy()
         {
             PrintSettings copy = (PrintSettings)MemberwiseClone();
+            copy.Features = new PrisatiaFeatures.Features();
             copy.Features.ResetAllFeatures();
             copy.StartingPointGuid = Guid.Empty;
             copy.StartingPoint = new Point3d(StartingPoint);

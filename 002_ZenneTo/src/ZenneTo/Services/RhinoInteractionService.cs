@@ -116,6 +116,16 @@ internal class RhinoInteractionService : IRhinoInteractionService
        
         getPoint.Get();
 
+        // The arrow direction pick was cancelled: restore the model aids and take the rectangle away again
+        if (getPoint.CommandResult() != Rhino.Commands.Result.Success)
+        {
+            ApplicationSettings.ModelAidSettings.Ortho = originalOrtho;
+            ApplicationSettings.ModelAidSettings.Osnap = originalOsnap;
+            RhinoDocument.Objects.Unlock(rectangleId, true);
+            RhinoDocument.Objects.Delete(rectangleId, true);
+            throw new ArgumentException(nameof(result));
+        }
+
         var arrowPoint = getPoint.Point();        
         Line line = new Line(corner3, arrowPoint);
 

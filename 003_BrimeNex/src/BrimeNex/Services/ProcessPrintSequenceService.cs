@@ -212,13 +212,15 @@ internal class ProcessPrintSequenceService
         double closestDist = 0d;
         
         double curveEncodedPt;
+        // open curves of the own toolpath can only be passed over while a closed curve or a curve of another toolpath is left
+        var otherCandidateIsLeft = curves.Any(c => c.RhinoCurve.IsClosed || c.ParentToolpath != curCurve.ParentToolpath);
         foreach (var tempCurve in curves)
         {
             double dist;
             if (!tempCurve.RhinoCurve.IsClosed)
             {
-                // eliminate curves from own compoundcurve/toolpath while a closed curve or a curve of another toolpath is left, curve.ParentToolpath is same reference as curCurve.ParentToolpath when curves are from same toolpath
-                if (tempCurve.ParentToolpath == curCurve.ParentToolpath && curves.Any(c => c.RhinoCurve.IsClosed || c.ParentToolpath != curCurve.ParentToolpath))
+                // eliminate curves from own compoundcurve/toolpath, curve.ParentToolpath is same reference as curCurve.ParentToolpath when curves are from same toolpath
+                if (tempCurve.ParentToolpath == curCurve.ParentToolpath && otherCandidateIsLeft)
                 {
                     continue;
                 }

@@ -255,6 +255,11 @@ namespace BrimeNex.Services
 
             if (existingIndex >= 0)
             {
+                foreach (var rhinoObject in doc.Objects.Where(o => o.Attributes.LayerIndex == existingIndex).ToList())
+                {
+                    doc.Objects.Delete(rhinoObject.Id, true);
+                }
+
                 return doc.Layers[existingIndex];
             }
 

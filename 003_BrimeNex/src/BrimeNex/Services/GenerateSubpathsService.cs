@@ -31,7 +31,7 @@ namespace BrimeNex.Services
                 firstCurve.Subpaths.Add(line);
             }
 
-            // Iterate through printOrders
+            // Iterate through toolpaths
             foreach (var toolpath in printOrder.Toolpaths)
             {
                 // Iterate through slices
@@ -84,10 +84,10 @@ namespace BrimeNex.Services
                 throw new ArgumentNullException(nameof(curve));
             }
 
-            var PolyCurve = curve.RhinoCurve as Rhino.Geometry.PolyCurve;
-            if (PolyCurve != null)
+            var polyCurve = curve.RhinoCurve as Rhino.Geometry.PolyCurve;
+            if (polyCurve != null)
             {
-                GenerateSubpathsForPolyCurve(PolyCurve, curve);
+                GenerateSubpathsForPolyCurve(polyCurve, curve);
             }
             else if (curve.RhinoCurve.IsPolyline())
             {

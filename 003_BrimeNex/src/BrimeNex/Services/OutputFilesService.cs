@@ -90,42 +90,42 @@ namespace BrimeNex.Services
                 {
                     var feature = (FeatureBase)propertyInfo.GetValue(printOrder.PrintSettings.Features);
 
-                    if (feature is LegExtension extensionFeatureBase && extensionFeatureBase.IsEnabled)
+                    if (feature is LegExtension legExtension && legExtension.IsEnabled)
                     {
                         features[propertyInfo.Name] = new
                         {
                             IsEnabled = true,
-                            LeftFront = extensionFeatureBase.LeftFront.CurExtension,
-                            MiddleBack = extensionFeatureBase.MiddleBack.CurExtension,
-                            RightFront = extensionFeatureBase.RightFront.CurExtension,
-                            LegLength = extensionFeatureBase.LegLength,
-                            IsLocked = extensionFeatureBase.IsLocked
+                            LeftFront = legExtension.LeftFront.CurExtension,
+                            MiddleBack = legExtension.MiddleBack.CurExtension,
+                            RightFront = legExtension.RightFront.CurExtension,
+                            LegLength = legExtension.LegLength,
+                            IsLocked = legExtension.IsLocked
                         };
                         continue;
                     }
 
-                    if (feature is Track trackFeatureBase && trackFeatureBase.IsEnabled)
+                    if (feature is Track track && track.IsEnabled)
                     {
                         features[propertyInfo.Name] = new
                         {
                             IsEnabled = true,
-                            trackFeatureBase.TrackLength,
-                            trackFeatureBase.StartOffset,
-                            trackFeatureBase.DeadbandRadius,
-                            trackFeatureBase.RollingAverage,
+                            track.TrackLength,
+                            track.StartOffset,
+                            track.DeadbandRadius,
+                            track.RollingAverage,
                         };
 
                         continue;
                     }
 
-                    if (feature is GantryRobot robotFeatureBase && robotFeatureBase.IsEnabled)
+                    if (feature is GantryRobot gantryRobot && gantryRobot.IsEnabled)
                     {
                         features[propertyInfo.Name] = new
                         {
                             IsEnabled = true,
-                            robotFeatureBase.ToolLength,
-                            robotFeatureBase.DeadbandRatio,
-                            robotFeatureBase.PrintbedHeight
+                            gantryRobot.ToolLength,
+                            gantryRobot.DeadbandRatio,
+                            gantryRobot.PrintbedHeight
                         };
                         continue;
                     }
@@ -269,8 +269,8 @@ namespace BrimeNex.Services
                         output.AppendLine($"\nextruderspeed({toolpath.ToolpathSettings.LayerWidth.ToString(CultureInfo.InvariantCulture)},{toolpath.ToolpathSettings.LayerHeight.ToString(CultureInfo.InvariantCulture)},{mpf.MaterialNumberTwo.ToString(CultureInfo.InvariantCulture)})\n");
                     }
 
-                    var F = slice.GetCurvesLengthInMM() / (mpf.LayerTime / 60f);
-                    output.AppendLine($"F{F.ToString(CultureInfo.InvariantCulture)}");
+                    var feedRate = slice.GetCurvesLengthInMM() / (mpf.LayerTime / 60f);
+                    output.AppendLine($"F{feedRate.ToString(CultureInfo.InvariantCulture)}");
 
                     foreach (var curve in slice.Curves)
                     {
@@ -326,7 +326,7 @@ namespace BrimeNex.Services
             var gantryFeature = printOrder.PrintSettings.Features.GantryRobot;
             var shouldPumpBeOn = 1;
 
-            var hashedNaNPixels = gantryFeature.IsEnabled ? new HashSet<Pixel>(printOrder.Pixels) : null;
+            var remainingPixels = gantryFeature.IsEnabled ? new HashSet<Pixel>(printOrder.Pixels) : null;
 
             foreach (var toolpath in printOrder.Toolpaths)
             {
@@ -342,7 +342,7 @@ namespace BrimeNex.Services
                         {
                             foreach (var pixel in subpath.Pixels)
                             {
-                                if (gantryFeature.IsEnabled && !hashedNaNPixels.Contains(pixel))
+                                if (gantryFeature.IsEnabled && !remainingPixels.Contains(pixel))
                                     continue;
 
                                 if (pixelIndex % pixelsInEachFile == 0 || pixelIndex == 0)
@@ -549,28 +549,28 @@ namespace BrimeNex.Services
 
                     if (feature.IsEnabled)
                     {
-                        if (feature is LegExtension extensionFeatureBase)
+                        if (feature is LegExtension legExtension)
                         {
-                            stringBuilder.AppendLine($"{commentCharacter}          LegLength: {extensionFeatureBase.LegLength}mm");
-                            stringBuilder.AppendLine($"{commentCharacter}          IsLocked: {extensionFeatureBase.IsLocked}");
-                            stringBuilder.AppendLine($"{commentCharacter}          LeftFront:   {extensionFeatureBase.LeftFront.CurExtension}mm");
-                            stringBuilder.AppendLine($"{commentCharacter}          MiddleBack:  {extensionFeatureBase.MiddleBack.CurExtension}mm");
-                            stringBuilder.AppendLine($"{commentCharacter}          RightFront:  {extensionFeatureBase.RightFront.CurExtension}mm");
+                            stringBuilder.AppendLine($"{commentCharacter}          LegLength: {legExtension.LegLength}mm");
+                            stringBuilder.AppendLine($"{commentCharacter}          IsLocked: {legExtension.IsLocked}");
+                            stringBuilder.AppendLine($"{commentCharacter}          LeftFront:   {legExtension.LeftFront.CurExtension}mm");
+                            stringBuilder.AppendLine($"{commentCharacter}          MiddleBack:  {legExtension.MiddleBack.CurExtension}mm");
+                            stringBuilder.AppendLine($"{commentCharacter}          RightFront:  {legExtension.RightFront.CurExtension}mm");
                         }
 
-                        if (feature is Track trackFeatureBase)
+                        if (feature is Track track)
                         {
-                            stringBuilder.AppendLine($"{commentCharacter}          TrackLength: {trackFeatureBase.TrackLength}mm");
-                            stringBuilder.AppendLine($"{commentCharacter}          StartOffset: {trackFeatureBase.StartOffset}mm");
-                            stringBuilder.AppendLine($"{commentCharacter}          DeadbandRadius: {trackFeatureBase.DeadbandRadius}mm");
-                            stringBuilder.AppendLine($"{commentCharacter}          RollingAverage: {trackFeatureBase.RollingAverage}");
+                            stringBuilder.AppendLine($"{commentCharacter}          TrackLength: {track.TrackLength}mm");
+                            stringBuilder.AppendLine($"{commentCharacter}          StartOffset: {track.StartOffset}mm");
+                            stringBuilder.AppendLine($"{commentCharacter}          DeadbandRadius: {track.DeadbandRadius}mm");
+                            stringBuilder.AppendLine($"{commentCharacter}          RollingAverage: {track.RollingAverage}");
                         }
 
-                        if (feature is GantryRobot robotFeatureBase)
+                        if (feature is GantryRobot gantryRobot)
                         {
-                            stringBuilder.AppendLine($"{commentCharacter}          ToolLength: {robotFeatureBase.ToolLength}mm");
-                            stringBuilder.AppendLine($"{commentCharacter}          DeadbandRatio: {robotFeatureBase.DeadbandRatio}");
-                            stringBuilder.AppendLine($"{commentCharacter}          PrintbedHeight: {robotFeatureBase.PrintbedHeight}mm");
+                            stringBuilder.AppendLine($"{commentCharacter}          ToolLength: {gantryRobot.ToolLength}mm");
+                            stringBuilder.AppendLine($"{commentCharacter}          DeadbandRatio: {gantryRobot.DeadbandRatio}");
+                            stringBuilder.AppendLine($"{commentCharacter}          PrintbedHeight: {gantryRobot.PrintbedHeight}mm");
                         }
                     }
                 }

@@ -72,18 +72,18 @@ internal class ProcessPrintSequenceService
 
     private static PrintOrder ProcessJoinedLayerPrintSequence(PrintOrder printOrder)
     {
-        List<Toolpath> curveSetsOrdered;
+        List<Toolpath> orderedToolpaths;
         if (printOrder.PrintSettings.UsesManualPrintSequence)
         {
-            curveSetsOrdered = ManualOrderToolpaths(printOrder.Toolpaths.ToList(), PrintMode.JoinedLevel, printOrder.PrintSettings.StartingPoint);
+            orderedToolpaths = ManualOrderToolpaths(printOrder.Toolpaths.ToList(), PrintMode.JoinedLevel, printOrder.PrintSettings.StartingPoint);
         }
         else
         {
-            curveSetsOrdered = OrderToolpaths(printOrder.Toolpaths.ToList(), PrintMode.JoinedLevel, printOrder.PrintSettings.StartingPoint);
+            orderedToolpaths = OrderToolpaths(printOrder.Toolpaths.ToList(), PrintMode.JoinedLevel, printOrder.PrintSettings.StartingPoint);
         }
         
         printOrder.Toolpaths.Clear();
-        printOrder.AddRangeToolpaths(curveSetsOrdered);
+        printOrder.AddRangeToolpaths(orderedToolpaths);
         
         return printOrder;
     }
@@ -111,13 +111,13 @@ internal class ProcessPrintSequenceService
     {
         var currToolpath = FindClosestToolpathFromGivenPoint(toolpaths, startPoint);
         var originalCount = toolpaths.Count;
-        List<Toolpath> curveSetsOrdered = new List<Toolpath>();
+        List<Toolpath> orderedToolpaths = new List<Toolpath>();
         var tempCurveSets = toolpaths;
         
         for (int i = 0; i < originalCount; i++)
         {
             OrderToolpath(currToolpath, printMode);
-            curveSetsOrdered.Add(currToolpath);
+            orderedToolpaths.Add(currToolpath);
             tempCurveSets.Remove(currToolpath);
 
             if (tempCurveSets.Count > 0)
@@ -125,21 +125,21 @@ internal class ProcessPrintSequenceService
                 currToolpath = FindClosestToolpathFromGivenPoint(tempCurveSets, currToolpath.Slices.Last().Curves.Last().EndPoint);
             }
         }
-        return curveSetsOrdered;
+        return orderedToolpaths;
     }
 
     private static List<Toolpath> ManualOrderToolpaths(List<Toolpath> toolpaths, PrintMode printMode, Point3d startPoint)
     {
         var prevEndPoint = startPoint;
-        List<Toolpath> curveSetsOrdered = new List<Toolpath>();
+        List<Toolpath> orderedToolpaths = new List<Toolpath>();
         
         foreach (var toolpath in toolpaths)
         {
             SetCurveToFirstIndexInSlice(FindNextCurveFromGivenPoint(toolpath.Slices.First().Curves, prevEndPoint));
-            curveSetsOrdered.Add(OrderToolpath(toolpath, printMode));
+            orderedToolpaths.Add(OrderToolpath(toolpath, printMode));
             prevEndPoint = toolpath.Slices.Last().Curves.Last().EndPoint;
         }
-        return curveSetsOrdered;
+        return orderedToolpaths;
     }
     
     /// <summary>
@@ -208,10 +208,10 @@ internal class ProcessPrintSequenceService
     {
         //find next curve from other toolpaths based on z-value and distance to the curCurve
         Curve closestCurve = null;
-        double closestCurveEncodedPt = 0d;
+        double closestCurveParameter = 0d;
         double closestDist = 0d;
         
-        double curveEncodedPt;
+        double curveParameter;
         // open curves of the own toolpath can only be passed over while a closed curve or a curve of another toolpath is left
         var otherCandidateIsLeft = curves.Any(c => c.RhinoCurve.IsClosed || c.ParentToolpath != curCurve.ParentToolpath);
         foreach (var tempCurve in curves)
@@ -226,22 +226,22 @@ internal class ProcessPrintSequenceService
                 }
                 
                 dist = tempCurve.RhinoCurve.PointAtStart.DistanceTo(curCurve.EndPoint);
-                tempCurve.RhinoCurve.ClosestPoint(curCurve.EndPoint, out curveEncodedPt);
+                tempCurve.RhinoCurve.ClosestPoint(curCurve.EndPoint, out curveParameter);
                 if (tempCurve.RhinoCurve.PointAtEnd.DistanceTo(curCurve.EndPoint) < dist)
                 {
                     dist = tempCurve.RhinoCurve.PointAtEnd.DistanceTo(curCurve.EndPoint);
-                    tempCurve.RhinoCurve.ClosestPoint(curCurve.EndPoint, out curveEncodedPt);
+                    tempCurve.RhinoCurve.ClosestPoint(curCurve.EndPoint, out curveParameter);
                 }
             }
             else
             {
-                tempCurve.RhinoCurve.ClosestPoint(curCurve.EndPoint, out curveEncodedPt);
-                dist = curCurve.EndPoint.DistanceTo(tempCurve.RhinoCurve.PointAt(curveEncodedPt));
+                tempCurve.RhinoCurve.ClosestPoint(curCurve.EndPoint, out curveParameter);
+                dist = curCurve.EndPoint.DistanceTo(tempCurve.RhinoCurve.PointAt(curveParameter));
             }
             
             if (closestCurve == null || dist < closestDist)
             {
-                closestCurveEncodedPt = curveEncodedPt;
+                closestCurveParameter = curveParameter;
                 closestDist = dist;
                 closestCurve = tempCurve;
             }
@@ -256,7 +256,7 @@ internal class ProcessPrintSequenceService
             }
         }
         
-        closestCurve.RhinoCurve.ChangeClosedCurveSeam(closestCurveEncodedPt);
+        closestCurve.RhinoCurve.ChangeClosedCurveSeam(closestCurveParameter);
         closestCurve.StartPoint = closestCurve.RhinoCurve.PointAtStart;
         closestCurve.EndPoint = closestCurve.RhinoCurve.PointAtEnd;
         return closestCurve;
@@ -265,29 +265,29 @@ internal class ProcessPrintSequenceService
     {
         // find curve that is closest to given point based on lowest z-value and sets the correct seam.
         Curve? closestCurve = null;
-        var closestCurveEncodedPt = 0d;
+        var closestCurveParameter = 0d;
         var closestDist = 0d;
-        var closestZDist = 0d;
+        var closestZValue = 0d;
 
         foreach (var currCurve in curves)
         {
-            currCurve.RhinoCurve.ClosestPoint(point, out double curveEncodedPt);
-            var dist = point.DistanceTo(currCurve.RhinoCurve.PointAt(curveEncodedPt));
-            double currZValue = Math.Round(currCurve.RhinoCurve.PointAt(curveEncodedPt).Z, 2);
+            currCurve.RhinoCurve.ClosestPoint(point, out double curveParameter);
+            var dist = point.DistanceTo(currCurve.RhinoCurve.PointAt(curveParameter));
+            double currZValue = Math.Round(currCurve.RhinoCurve.PointAt(curveParameter).Z, 2);
             
-            if (currCurve == curves.First() || currZValue < closestZDist || (currZValue == closestZDist && dist < closestDist))
+            if (currCurve == curves.First() || currZValue < closestZValue || (currZValue == closestZValue && dist < closestDist))
             {
                 closestCurve = currCurve;
-                closestZDist = currZValue;
+                closestZValue = currZValue;
                 closestDist = dist;
-                closestCurveEncodedPt = curveEncodedPt;
+                closestCurveParameter = curveParameter;
             }
         }
 
         if (closestCurve == null)
             throw new ZenneTo.Exceptions.InvalidRhinoObjectException("Could not slice object, make sure that the bottom is flat!");
         
-        closestCurve.RhinoCurve.ChangeClosedCurveSeam(closestCurveEncodedPt);
+        closestCurve.RhinoCurve.ChangeClosedCurveSeam(closestCurveParameter);
         closestCurve.StartPoint = closestCurve.RhinoCurve.PointAtStart;
         closestCurve.EndPoint = closestCurve.RhinoCurve.PointAtEnd;
         return closestCurve;

@@ -61,17 +61,17 @@ namespace BrimeNex.Services
                 LayerIndex = toolpathLayer.Index
             };
 
-            BrimeNex.Models.PrintOrderModels.Pixel startPixel = null;
+            BrimeNex.Models.PrintOrderModels.Pixel previousPixel = null;
 
             var gantryStartingHeightOffset = GetGantryStartingHeightOffset(printOrder);
 
             foreach (var pixel in printOrder.Pixels)
             {
-                if (startPixel != null)
+                if (previousPixel != null)
                 {
-                    doc.Objects.Add(GenerateVisualisationLine(pixel, startPixel, printOrder.PrintSettings.Features.GantryRobot.IsEnabled, gantryStartingHeightOffset), objectAttributes);
+                    doc.Objects.Add(GenerateVisualisationLine(pixel, previousPixel, printOrder.PrintSettings.Features.GantryRobot.IsEnabled, gantryStartingHeightOffset), objectAttributes);
                 }
-                startPixel = pixel;
+                previousPixel = pixel;
             }
 
             return toolpathLayer;

@@ -11,7 +11,7 @@ namespace BrimeNex.Models.Helpers
 {
   public class GeneratePixelHelper
   {
-    public static List<Pixel> PointsToPixels(Curve polycurveSegment, Point3d[] points, bool rotatingZVal, PixelType pixelType)
+    public static List<Pixel> PointsToPixels(Curve polycurveSegment, Point3d[] points, bool rotatingZAxis, PixelType pixelType)
     {
       if (polycurveSegment == null)
       {
@@ -21,12 +21,12 @@ namespace BrimeNex.Models.Helpers
       List<Pixel> pixels = new();
       foreach (Point3d point in points)
       {
-        pixels.Add(PointToPixel(point, polycurveSegment, rotatingZVal, pixelType));
+        pixels.Add(PointToPixel(point, polycurveSegment, rotatingZAxis, pixelType));
       }
       return pixels;
     }
 
-    public static Pixel PointToPixel(Point3d point, Curve polycurveSegment, bool rotatingZVal, PixelType pixelType)
+    public static Pixel PointToPixel(Point3d point, Curve polycurveSegment, bool rotatingZAxis, PixelType pixelType)
     {
       if (polycurveSegment == null)
       {
@@ -41,7 +41,7 @@ namespace BrimeNex.Models.Helpers
         tx = 0;
         ty = 0;
       }
-      if (rotatingZVal == true)
+      if (rotatingZAxis)
       {
         rotationZ = tz;
       }
@@ -50,20 +50,20 @@ namespace BrimeNex.Models.Helpers
 
     public static double CalculateSegmentLength(double curveLength, double sliceLength)
     {
-      double tmp = curveLength % sliceLength;
-      if (tmp >= sliceLength / 2)
+      double remainder = curveLength % sliceLength;
+      if (remainder >= sliceLength / 2)
       {
         return sliceLength;
       }
       else
       {
         var division = (int)(curveLength / sliceLength);
-        var adjustedLength = division == 0 ? 0 : tmp / division;
+        var adjustedLength = division == 0 ? 0 : remainder / division;
         return sliceLength + adjustedLength;
       }
     }
 
-    private static (double tx, double ty, double tz) CalculateTangents(Point3d pixel, Curve polycurveSegment)
+    private static (double tx, double ty, double tz) CalculateTangents(Point3d point, Curve polycurveSegment)
     {
       if (polycurveSegment == null)
       {
@@ -71,7 +71,7 @@ namespace BrimeNex.Models.Helpers
       }
 
       double tx, ty, tz;
-      _ = polycurveSegment.ClosestPoint(pixel, out double t);
+      _ = polycurveSegment.ClosestPoint(point, out double t);
       Vector3d tangent = polycurveSegment.TangentAt(t);
       double vectorX = Math.Round(tangent.X, 4);
       double vectorY = Math.Round(tangent.Y, 4);
@@ -86,31 +86,31 @@ namespace BrimeNex.Models.Helpers
 
     private static double CalculateTX(double vectorY, double vectorZ)
     {
-      double tanY;
+      double tanX;
       if (vectorZ != 0 && vectorY != 0)
       {
-        tanY = Math.Atan(vectorZ / vectorY);
-      }
-      else
-      {
-        tanY = 0;
-      }
-      return tanY;
-    }
-
-    private static double CalculateTY(double vectorX, double vectorZ)
-    {
-      double tanX;
-      if (vectorZ != 0 && vectorX != 0)
-      {
-        tanX = Math.Atan(vectorZ / vectorX) * -1;
-
+        tanX = Math.Atan(vectorZ / vectorY);
       }
       else
       {
         tanX = 0;
       }
       return tanX;
+    }
+
+    private static double CalculateTY(double vectorX, double vectorZ)
+    {
+      double tanY;
+      if (vectorZ != 0 && vectorX != 0)
+      {
+        tanY = Math.Atan(vectorZ / vectorX) * -1;
+
+      }
+      else
+      {
+        tanY = 0;
+      }
+      return tanY;
     }
 
     private static double CalculateTZ(double vectorX, double vectorY)

@@ -93,14 +93,14 @@ namespace BrimeNex.Models.PrintOrderModels
         private static double CalcObjectHeight(ObjRef objectReference)
         {
             int decimalPlaces = 2;
-            BoundingBox bB = objectReference.Geometry().GetBoundingBox(true);
+            BoundingBox boundingBox = objectReference.Geometry().GetBoundingBox(true);
 
-            if (!bB.IsValid)
+            if (!boundingBox.IsValid)
             {
                 throw new InvalidOperationException();
             }
 
-            return Math.Round(bB.Max.Z - bB.Min.Z, decimalPlaces);
+            return Math.Round(boundingBox.Max.Z - boundingBox.Min.Z, decimalPlaces);
         }
 
         /// <summary>

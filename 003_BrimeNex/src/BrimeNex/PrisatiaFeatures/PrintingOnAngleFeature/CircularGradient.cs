@@ -15,12 +15,12 @@ namespace BrimeNex.PrisatiaFeatures.PrintingOnAngleFeature
     private Point3d centerPoint;
     private bool inversion;
 
-    public CircularGradient(Circle innerCircle, Circle outerCircle, IEnumerable<Guid> gradientGuids, double offsetX, double offsetY, double startVerticalGradient, double endVerticalGradient, bool inversion, Point3d centerpoint) : base(offsetX, offsetY, startVerticalGradient, endVerticalGradient, gradientGuids)
+    public CircularGradient(Circle innerCircle, Circle outerCircle, IEnumerable<Guid> gradientGuids, double offsetX, double offsetY, double startVerticalGradient, double endVerticalGradient, bool inversion, Point3d centerPoint) : base(offsetX, offsetY, startVerticalGradient, endVerticalGradient, gradientGuids)
     {
       this.outerCircle = outerCircle;
       this.innerCircle = innerCircle;
       this.Inversion = inversion;
-      this.centerPoint = centerpoint;
+      this.centerPoint = centerPoint;
     }
 
     public bool Inversion
@@ -65,7 +65,7 @@ namespace BrimeNex.PrisatiaFeatures.PrintingOnAngleFeature
         return CalculateVectorAngleForExceptions(deltaX, deltaY);
       }
 
-      var quandrant = CalculateQuadrantFactor(deltaX, deltaY);
+      var quadrantFactor = CalculateQuadrantFactor(deltaX, deltaY);
 
       var angle = (float)Math.Atan((float)Math.Abs((deltaY / deltaX)));
       // In the second and fourth quadrants the angle to the axis is mirrored before the quadrant factor is added
@@ -73,7 +73,7 @@ namespace BrimeNex.PrisatiaFeatures.PrintingOnAngleFeature
       {
         angle = (float)(Math.PI / 2) - angle;
       }
-      return angle + quandrant;
+      return angle + quadrantFactor;
     }
 
     private double CalculateVectorAngleForExceptions(double deltaX, double deltaY)

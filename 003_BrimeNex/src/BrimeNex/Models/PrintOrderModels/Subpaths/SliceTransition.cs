@@ -40,8 +40,8 @@ namespace BrimeNex.Models.PrintOrderModels.Subpaths
         {
             LineCurve transitionLine = new LineCurve(StartPoint, EndPoint);
 
-            double halfWayLength = transitionWidth / 3;
-            Point3d overshootPoint = transitionLine.PointAtLength(halfWayLength * 2);
+            double thirdOfTransitionWidth = transitionWidth / 3;
+            Point3d overshootPoint = transitionLine.PointAtLength(thirdOfTransitionWidth * 2);
 
             overshootPoint.Z = EndPoint.Z + JumpHeight / 2;
 

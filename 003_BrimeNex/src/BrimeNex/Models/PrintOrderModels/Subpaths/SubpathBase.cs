@@ -50,25 +50,25 @@ namespace BrimeNex.Models.PrintOrderModels.Subpaths
         /// <summary>
         /// Generates subpaths depending on the PrintSettings.
         /// </summary>
-        /// <param name="sliceLenght">The maximum slice length to consider at the generation process.</param>
+        /// <param name="sliceLength">The maximum slice length to consider at the generation process.</param>
         /// <param name="rotatingZAxis">Whether the manipulator rotates around the Z axis.</param>
         /// <param name="pixelType">The pixel type to set at the BeaconPixel given (Normal | CurveTransition |
         /// SliceTransition | ToolpathTransition | NoObject)</param>
-        protected void GeneratePixelsForSubPath(double sliceLenght, bool rotatingZAxis, PixelType pixelType = PixelType.NormalPixel)
+        protected void GeneratePixelsForSubPath(double sliceLength, bool rotatingZAxis, PixelType pixelType = PixelType.NormalPixel)
         {
-            List<Point3d> pointOnCurve = new List<Point3d>();
+            List<Point3d> pointsOnCurve = new List<Point3d>();
 
-            double segmentLength = GeneratePixelHelper.CalculateSegmentLength(RhinoCurve.GetLength(), sliceLenght);
+            double segmentLength = GeneratePixelHelper.CalculateSegmentLength(RhinoCurve.GetLength(), sliceLength);
 
-            RhinoCurve.DivideByLength(segmentLength, false, out Point3d[] parameters);
-            if (parameters != null)
+            RhinoCurve.DivideByLength(segmentLength, false, out Point3d[] points);
+            if (points != null)
             {
-                pointOnCurve.AddRange(parameters);
+                pointsOnCurve.AddRange(points);
             }
 
-            pointOnCurve.Add(RhinoCurve.PointAtEnd);
+            pointsOnCurve.Add(RhinoCurve.PointAtEnd);
 
-            Pixels.AddRange(GeneratePixelHelper.PointsToPixels(RhinoCurve, pointOnCurve.ToArray(), rotatingZAxis, pixelType));
+            Pixels.AddRange(GeneratePixelHelper.PointsToPixels(RhinoCurve, pointsOnCurve.ToArray(), rotatingZAxis, pixelType));
         }
     }
 }

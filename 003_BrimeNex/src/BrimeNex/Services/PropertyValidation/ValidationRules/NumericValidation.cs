@@ -21,14 +21,14 @@ namespace BrimeNex.Services.PropertyValidation.ValidationRules
         {
             try
             {
-                var doubleValue = Convert.ToSingle(value, CultureInfo.InvariantCulture);
+                var numericValue = Convert.ToSingle(value, CultureInfo.InvariantCulture);
 
-                if (doubleValue < MinValue)
+                if (numericValue < MinValue)
                 {
                     return new ValidationResult(false, $"The given {ValueName} was too low to be valid");
                 }
 
-                if (doubleValue > MaxValue)
+                if (numericValue > MaxValue)
                 {
                     return new ValidationResult(false, $"The given {ValueName} was too high to be valid");
                 }
@@ -36,9 +36,9 @@ namespace BrimeNex.Services.PropertyValidation.ValidationRules
                 return ValidationResult.ValidResult;
 
             }
-            catch (Exception ice) when (ice is InvalidCastException or FormatException or OverflowException)
+            catch (Exception exception) when (exception is InvalidCastException or FormatException or OverflowException)
             {
-                return new ValidationResult(false, ice.Message);
+                return new ValidationResult(false, exception.Message);
             }
         }
     }

@@ -189,9 +189,9 @@ namespace BrimeNex.Services
 
                 if(printOrder.PrintSettings.Features.GantryRobot.IsEnabled)
                 {
-                     pixelX += p.E1 + 0f;
-                     pixelY += p.E2 + 0f;
-                     pixelZ += p.E3 + 1612.5f - gantryStartingHeightOffset;
+                     pixelX += p.E1 + GantryRobotService.GantryOriginGlobalFrameX;
+                     pixelY += p.E2 + GantryRobotService.GantryOriginGlobalFrameY;
+                     pixelZ += p.E3 + GantryRobotService.GantryOriginGlobalFrameZ - gantryStartingHeightOffset;
                 }
 
                 var point = new Point3d(pixelX, pixelY, pixelZ);
@@ -226,12 +226,12 @@ namespace BrimeNex.Services
 
             if (isGantryRobotEnabled)
             {
-                pixelStartX = startPixel.X + (startPixel.E1 + 0);
-                pixelStartY = startPixel.Y + (startPixel.E2 + 0); ;
-                pixelStartZ = startPixel.Z + (startPixel.E3 + (float)1612.50 - startingHeightOffset);
-                pixelEndX = endPixel.X + (endPixel.E1 + (float)0);
-                pixelEndY = endPixel.Y + (endPixel.E2 + (float)0);
-                pixelEndZ = endPixel.Z + (endPixel.E3 + (float)1612.50 - startingHeightOffset);
+                pixelStartX = startPixel.X + (startPixel.E1 + GantryRobotService.GantryOriginGlobalFrameX);
+                pixelStartY = startPixel.Y + (startPixel.E2 + GantryRobotService.GantryOriginGlobalFrameY);
+                pixelStartZ = startPixel.Z + (startPixel.E3 + GantryRobotService.GantryOriginGlobalFrameZ - startingHeightOffset);
+                pixelEndX = endPixel.X + (endPixel.E1 + GantryRobotService.GantryOriginGlobalFrameX);
+                pixelEndY = endPixel.Y + (endPixel.E2 + GantryRobotService.GantryOriginGlobalFrameY);
+                pixelEndZ = endPixel.Z + (endPixel.E3 + GantryRobotService.GantryOriginGlobalFrameZ - startingHeightOffset);
             }
 
             var startPoint = new Point3d(pixelStartX, pixelStartY, pixelStartZ);
@@ -244,7 +244,7 @@ namespace BrimeNex.Services
         private static float GetGantryStartingHeightOffset(PrintOrder printOrder)
         {
             float layerHeight = (float)(printOrder.Toolpaths.FirstOrDefault()?.ToolpathSettings?.LayerHeight ?? 0);
-            return ((float)printOrder.PrintSettings.Features.GantryRobot.PrintbedHeight + layerHeight);
+            return printOrder.PrintSettings.Features.GantryRobot.PrintbedHeight + layerHeight;
         }
 
         private static Rhino.DocObjects.Layer GetOrCreateChildLayer(Rhino.RhinoDoc doc, Rhino.DocObjects.Layer parentLayer, string layerName, Color color)

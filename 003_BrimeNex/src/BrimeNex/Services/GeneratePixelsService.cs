@@ -116,7 +116,7 @@ namespace BrimeNex.Services
                     $"Layer encoding overflow: layer {currentLayer}/{totalLayers} exceeds the E5 packing ceiling ({MaxCurrentLayer} layers / {MaxTotalLayers} total).");
             }
 
-            return (float)(currentLayer * LayerPackingMultiplier + totalLayers);
+            return currentLayer * LayerPackingMultiplier + totalLayers;
         }
 
         // Returns true when the shared endpoint between the previous pixel and the next subpath start is within tolerance

@@ -125,8 +125,7 @@ namespace BrimeNex.Services
             var plane = new Plane(corners[0], corners[1], corners[2]);
             var xInterval = new Interval(0, corners[0].DistanceTo(corners[1]));
             var yInterval = new Interval(0, corners[1].DistanceTo(corners[2]));
-            var planeSurface = new PlaneSurface(plane, xInterval, yInterval);
-            return planeSurface;
+            return new PlaneSurface(plane, xInterval, yInterval);
         }
 
         private static double CalculateAbsoluteZValueForSlice(int currLayerIndex, double layerHeight, double lowestZValueBoundingBox)

@@ -369,13 +369,11 @@ namespace BrimeNex.Services
                                 }
                                 else if (gantryFeature.IsEnabled)
                                 {
-                                    var defaultExternalAxisValue = false;
-                                    stringBuilder.AppendLine(GenerateSysCodeForPixelWithoutTransition(pixel, pixelIndex + 1, defaultExternalAxisValue));
+                                    stringBuilder.AppendLine(GenerateSysCodeForPixelWithoutTransition(pixel, pixelIndex + 1, defaultExternalAxisValue: false));
                                 }
                                 else
                                 {
-                                    var defaultExternalAxisValue = true;
-                                    stringBuilder.AppendLine(GenerateSysCodeForPixelWithoutTransition(pixel, pixelIndex + 1, defaultExternalAxisValue));
+                                    stringBuilder.AppendLine(GenerateSysCodeForPixelWithoutTransition(pixel, pixelIndex + 1, defaultExternalAxisValue: true));
                                 }
 
                                 pixelIndex++;

@@ -112,17 +112,16 @@ internal class ProcessPrintSequenceService
         var currToolpath = FindClosestToolpathFromGivenPoint(toolpaths, startPoint);
         var originalCount = toolpaths.Count;
         List<Toolpath> orderedToolpaths = new List<Toolpath>();
-        var tempCurveSets = toolpaths;
         
         for (int i = 0; i < originalCount; i++)
         {
             OrderToolpath(currToolpath, printMode);
             orderedToolpaths.Add(currToolpath);
-            tempCurveSets.Remove(currToolpath);
+            toolpaths.Remove(currToolpath);
 
-            if (tempCurveSets.Count > 0)
+            if (toolpaths.Count > 0)
             {
-                currToolpath = FindClosestToolpathFromGivenPoint(tempCurveSets, currToolpath.Slices.Last().Curves.Last().EndPoint);
+                currToolpath = FindClosestToolpathFromGivenPoint(toolpaths, currToolpath.Slices.Last().Curves.Last().EndPoint);
             }
         }
         return orderedToolpaths;
@@ -301,9 +300,7 @@ internal class ProcessPrintSequenceService
         
         var slices = CombineSlicesFromToolpaths(toolpaths);
         var layerHeight = GetBiggestLayerHeight(toolpaths);
-        var combinedToolpath = CreateSplitLevelToolpath(toolpath, slices, layerHeight);
-
-        return combinedToolpath;
+        return CreateSplitLevelToolpath(toolpath, slices, layerHeight);
     }
 
     private static Toolpath CombineToolpathsForGantry(List<Toolpath> toolpaths, Point3d startingPoint)

@@ -84,12 +84,12 @@ namespace BrimeNex.Services
 
             for (int i = 0; i < pixelCount; i++)
             {
-                var halfRollingAverageSizeFloor = (int)Math.Floor((printOrder.PrintSettings.Features.Track.RollingAverage - 1) / (double)2);
+                var halfRollingAverageSizeFloor = (int)Math.Floor((printOrder.PrintSettings.Features.Track.RollingAverage - 1) / 2.0);
 
-                var halfRollingAverageSizeCeil = (int)Math.Ceiling((printOrder.PrintSettings.Features.Track.RollingAverage - 1) / (double)2) + 1;
+                var halfRollingAverageSizeCeil = (int)Math.Ceiling((printOrder.PrintSettings.Features.Track.RollingAverage - 1) / 2.0) + 1;
 
-                int startIndex = Math.Max(i - (int)halfRollingAverageSizeFloor, 0);
-                int endIndex = Math.Min(i + (int)halfRollingAverageSizeCeil, pixelCount);
+                int startIndex = Math.Max(i - halfRollingAverageSizeFloor, 0);
+                int endIndex = Math.Min(i + halfRollingAverageSizeCeil, pixelCount);
 
                 var rollingSum = 0.0f;
 

@@ -65,14 +65,12 @@ namespace BrimeNex.PrisatiaFeatures.PrintingOnAngleFeature
 
     protected double CalculateRxAddition(Pixel pixel, double offsetX, double offsetY, double gradient, double zGradient)
     {
-      var rxAddition = (Math.Cos(pixel.Rz) * offsetX + Math.Sin(pixel.Rz) * offsetY) * gradient * zGradient;
-      return rxAddition;
+      return (Math.Cos(pixel.Rz) * offsetX + Math.Sin(pixel.Rz) * offsetY) * gradient * zGradient;
     }
 
     protected double CalculateRyAddition(Pixel pixel, double offsetX, double offsetY, double gradient, double zGradient)
     {
-      var ryAddition = (Math.Cos(pixel.Rz) * offsetY - Math.Sin(pixel.Rz) * offsetX) * gradient * zGradient;
-      return ryAddition;
+      return (Math.Cos(pixel.Rz) * offsetY - Math.Sin(pixel.Rz) * offsetX) * gradient * zGradient;
     }
 
     protected double CalculateVerticalGradient(Pixel pixel, BoundingBox bbox)

@@ -24,15 +24,13 @@ namespace BrimeNex.PrisatiaFeatures.RemeshFeature
 
     public QuadRemeshParameters GetRemeshParameters()
     {
-      var remeshParams = new QuadRemeshParameters()
+      return new QuadRemeshParameters()
       {
         AdaptiveQuadCount = this.adaptiveQuadCount,
         AdaptiveSize = this.adaptiveSize,
         DetectHardEdges = this.detectHardEdges,
         TargetQuadCount = this.targetQuadCount
       };
-
-      return remeshParams;
     }
 
     public override void Reset()

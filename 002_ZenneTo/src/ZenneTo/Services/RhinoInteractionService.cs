@@ -231,9 +231,7 @@ internal class RhinoInteractionService : IRhinoInteractionService
         {
             if (gradient is SquareGradient squareGradient)
             {
-                var arrowId = (SquareGradient)Convert.ChangeType(gradient, typeof(SquareGradient));
-                
-                RhinoDocument.Objects.Delete(arrowId.ArrowHead.ArrowHeadId, true);
+                RhinoDocument.Objects.Delete(squareGradient.ArrowHead.ArrowHeadId, true);
             }
 
             foreach (var id in gradient.Dispose())

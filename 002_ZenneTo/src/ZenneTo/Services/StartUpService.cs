@@ -44,7 +44,7 @@ namespace ZenneTo.Services
                     if (root != null)
                         root.DataContext = viewModel;
 
-                    LogDebug("StartApplication: Shellview type = " + ((object)view).GetType().FullName);
+                    LogDebug("StartApplication: Shellview type = " + view.GetType().FullName);
                     object dc = (root == null) ? null : root.DataContext;
                     LogDebug("StartApplication: DataContext = " + ((dc == null) ? "null" : dc.GetType().FullName));
 
@@ -65,7 +65,7 @@ namespace ZenneTo.Services
 
                     AttachDispatcherHandler();
                     LogDebug("StartApplication: returning brand new shell view.");
-                    return (FrameworkElement)view ?? CreateFallback("ShellView is not a FrameworkElement");
+                    return view ?? CreateFallback("ShellView is not a FrameworkElement");
                 }
                 catch (Exception ex)
                 {

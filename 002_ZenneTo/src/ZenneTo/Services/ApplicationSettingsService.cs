@@ -56,7 +56,7 @@ namespace ZenneTo.Services
         private ApplicationSettings CreateNewApplicationSettings()
         {
             ToolpathSettings toolpathSettings = new ToolpathSettings(12.5, 40);
-            PrintSettings printSettings = new PrintSettings((BrimeNex.Enumerations.PrintMode)0, 40, 40, 40, 40, false, false);
+            PrintSettings printSettings = new PrintSettings(BrimeNex.Enumerations.PrintMode.SplitLevel, 40, 40, 40, 40, false, false);
             VisualisationSettings visualisationSettings = new VisualisationSettings
             {
                 ToolpathsLayerColor = System.Drawing.Color.Green,
@@ -71,9 +71,9 @@ namespace ZenneTo.Services
                 PixelsLayerIsEnabled = true
             };
             ExportSettings exportSettings = new ExportSettings(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), true, true, true, BrimeNex.Enumerations.ExportMethod.Timestamp);
-            double defaultActivationEnergy = 0.1;
+            double defaultStepSize = 0.1;
             string activeLicenseKey = string.Empty;
-            return new ApplicationSettings(toolpathSettings, printSettings, visualisationSettings, exportSettings, defaultActivationEnergy, activeLicenseKey, 0, 0);
+            return new ApplicationSettings(toolpathSettings, printSettings, visualisationSettings, exportSettings, defaultStepSize, activeLicenseKey, 0, 0);
         }
     }
 }

@@ -58,11 +58,11 @@ namespace ZenneTo.Services
             }
             else
             {
-                foreach (Toolpath toolpaths in PrintOrder.Toolpaths)
+                foreach (Toolpath toolpath in PrintOrder.Toolpaths)
                 {
-                    if (toolpaths.Slices != null)
+                    if (toolpath.Slices != null)
                     {
-                        toolpaths.Slices.Clear();
+                        toolpath.Slices.Clear();
                     }
                 }
                 PrintOrder.Pixels.Clear();

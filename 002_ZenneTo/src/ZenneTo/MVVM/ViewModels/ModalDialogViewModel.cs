@@ -15,7 +15,7 @@ namespace ZenneTo.MVVM.ViewModels
         private Visibility visibility;
         private MessageBoxResult result;
         private Visibility cancelButtonVisibility;
-        private Visibility oKButtonVisibility;
+        private Visibility okButtonVisibility;
         private Visibility yesButtonVisibility;
         private Visibility noButtonVisibility;
         private Visibility loadingVisibility;
@@ -28,7 +28,7 @@ namespace ZenneTo.MVVM.ViewModels
 
             Visibility = Visibility.Hidden;
             cancelButtonVisibility = Visibility.Collapsed;
-            oKButtonVisibility = Visibility.Collapsed;
+            okButtonVisibility = Visibility.Collapsed;
             yesButtonVisibility = Visibility.Collapsed;
             noButtonVisibility = Visibility.Collapsed;
             loadingVisibility = Visibility.Collapsed;
@@ -47,8 +47,8 @@ namespace ZenneTo.MVVM.ViewModels
         /// <inheritdoc />
         public Visibility OKButtonVisibility
         {
-            get => oKButtonVisibility;
-            set => SetProperty(value, ref oKButtonVisibility, nameof(OKButtonVisibility));
+            get => okButtonVisibility;
+            set => SetProperty(value, ref okButtonVisibility, nameof(OKButtonVisibility));
         }
         public Visibility YesButtonVisibility
         {

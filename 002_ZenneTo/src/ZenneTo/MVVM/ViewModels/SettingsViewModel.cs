@@ -7,23 +7,23 @@ namespace ZenneTo.MVVM.ViewModels
 {
     class SettingsViewModel : ViewModelBase, ISettingsViewModel
     {
-        public SettingsViewModel(ISettingsView generalSettingsView, 
-            ILicenseSettingsBlockViewModel generalSettingsBlockViewModel,
-            IDefaultSlicingSettingsBlockViewModel defaultSettingsBlockViewModel,
+        public SettingsViewModel(ISettingsView settingsView, 
+            ILicenseSettingsBlockViewModel licenseSettingsBlockViewModel,
+            IDefaultSlicingSettingsBlockViewModel defaultSlicingSettingsBlockViewModel,
             IDefaultVisualisationSettingsBlockViewModel defaultVisualisationSettingsBlockViewModel, 
             IDefaultExportSettingsBlockViewModel defaultExportSettingsBlockViewModel,
-            IAboutBlockViewModel aboutBlockViewModel) : base(generalSettingsView)
+            IAboutBlockViewModel aboutBlockViewModel) : base(settingsView)
         {
-            GeneralSettingsBlockViewModel = generalSettingsBlockViewModel;
-            DefaultSettingsBlockViewModel = defaultSettingsBlockViewModel;
+            LicenseSettingsBlockViewModel = licenseSettingsBlockViewModel;
+            DefaultSlicingSettingsBlockViewModel = defaultSlicingSettingsBlockViewModel;
             DefaultVisualisationSettingsBlockViewModel = defaultVisualisationSettingsBlockViewModel;
             DefaultExportSettingsBlockViewModel = defaultExportSettingsBlockViewModel;
             AboutBlockViewModel = aboutBlockViewModel;
         }
 
-        public IViewModel GeneralSettingsBlockViewModel { get; }
+        public IViewModel LicenseSettingsBlockViewModel { get; }
 
-        public IViewModel DefaultSettingsBlockViewModel { get; }
+        public IViewModel DefaultSlicingSettingsBlockViewModel { get; }
 
         public IViewModel DefaultVisualisationSettingsBlockViewModel { get; }
 

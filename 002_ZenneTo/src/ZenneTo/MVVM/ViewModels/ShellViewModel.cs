@@ -30,7 +30,7 @@ namespace ZenneTo.MVVM.ViewModels
         private IApplicationSettingsService ApplicationSettingsService { get; }
         private IPrintOrderDataAccessService PrintOrderDataAccessService { get; set; }
         private IModalDialogService ModalDialogService { get; }
-        public ShellView Shellview { get; }
+        public ShellView ShellView { get; }
 
         public IViewModel ActiveView
         {
@@ -69,8 +69,8 @@ namespace ZenneTo.MVVM.ViewModels
                               IApplicationSettingsService applicationSettingsService,
                               IModalDialogService modalDialogService)
         {
-            this.Shellview = new ShellView();
-            this.Shellview.SetDataContext(this);
+            this.ShellView = new ShellView();
+            this.ShellView.SetDataContext(this);
 
             this.LicenseValidationViewModel = licenseValidationViewModel;
             this.ObjectManagerViewModel = objectManagerViewModel;
@@ -221,7 +221,7 @@ namespace ZenneTo.MVVM.ViewModels
 
         private void PrintOrder_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            float maxInt = 100 / Enum.GetNames(typeof(SliceStatus)).Length;
+            float percentPerStatus = 100 / Enum.GetNames(typeof(SliceStatus)).Length;
 
             if (e.PropertyName == nameof(PrintOrder.SliceStatus))
             {
@@ -232,7 +232,7 @@ namespace ZenneTo.MVVM.ViewModels
                     return;
                 }
 
-                float progress = (1 + (int)PrintOrder.SliceStatus) * maxInt;
+                float progress = (1 + (int)PrintOrder.SliceStatus) * percentPerStatus;
                 RhinoApp.WriteLine($"Slicing: {progress:F0}% - {GetSliceStatusMessage(PrintOrder.SliceStatus)}");
             }
         }

@@ -16,7 +16,7 @@ namespace ZenneTo.MVVM.ViewModels.BlockViewModels
     {
         public ICommand SaveDefaultSettingsCommand { get; set; }
         public ApplicationSettings ApplicationSettings { get => ApplicationSettingsService.ApplicationSettings; }
-        public List<ExportMethod> PrintModes { get => Enum.GetValues(typeof(ExportMethod)).Cast<ExportMethod>().ToList(); }
+        public List<ExportMethod> ExportMethods { get => Enum.GetValues(typeof(ExportMethod)).Cast<ExportMethod>().ToList(); }
 
         private IApplicationSettingsService ApplicationSettingsService { get; }
 

@@ -36,9 +36,9 @@ namespace ZenneTo.MVVM.ViewModels.BlockViewModels
         private IFeatureAvailibilityService FeatureAvailibilityService { get; }
 
 
-        public DefaultSlicingSettingsBlockViewModel(IDefaultSlicingSettingsBlockView defaultSettingsBlockView,
+        public DefaultSlicingSettingsBlockViewModel(IDefaultSlicingSettingsBlockView defaultSlicingSettingsBlockView,
                                                     IApplicationSettingsService applicationSettingsService,
-                                                    IFeatureAvailibilityService featureAvailibilityService) : base(defaultSettingsBlockView)
+                                                    IFeatureAvailibilityService featureAvailibilityService) : base(defaultSlicingSettingsBlockView)
         {
             this.ApplicationSettingsService = applicationSettingsService;
             this.FeatureAvailibilityService = featureAvailibilityService;

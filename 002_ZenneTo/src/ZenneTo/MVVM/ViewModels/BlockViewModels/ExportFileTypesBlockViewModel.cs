@@ -37,15 +37,15 @@ namespace ZenneTo.MVVM.ViewModels.BlockViewModels
 
         private void SetSaveLocation(object value)
         {
-            var FolderDialog = new FolderBrowserDialog
+            var folderDialog = new FolderBrowserDialog
             {
                 SelectedPath = ExportSettings.SaveLocation
             };
 
-            if (FolderDialog.ShowDialog() is DialogResult.OK)
+            if (folderDialog.ShowDialog() is DialogResult.OK)
             {
-                RhinoApp.WriteLine($"SaveLocation set to: {FolderDialog.SelectedPath}");
-                ExportSettings.SaveLocation = FolderDialog.SelectedPath;
+                RhinoApp.WriteLine($"SaveLocation set to: {folderDialog.SelectedPath}");
+                ExportSettings.SaveLocation = folderDialog.SelectedPath;
                 ApplicationSettingsService.PersistApplicationSettings();
             }
         }

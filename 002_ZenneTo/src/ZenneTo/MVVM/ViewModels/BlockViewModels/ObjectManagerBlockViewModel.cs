@@ -93,12 +93,12 @@ internal class ObjectManagerBlockViewModel : ViewModelBase, IObjectManagerBlockV
     private void AddToolpaths(object value)
     {
         var unslicedToolpathsToAddFromRhino = this.RhinoInteractionService.GetToolpathsFromUserInput(this.ApplicationSettingsService.ApplicationSettings.ToolpathSettings, this.PrintOrder.PrintSettings.Features.Remesh.GetRemeshParameters());
-        var areToolpathsAdded = this.PrintOrderDataAccessService.AddNewToolpathsToPrintOrder(this.PrintOrderDataAccessService.PrintOrder.UnslicedToolpaths, unslicedToolpathsToAddFromRhino);
+        var addedToolpaths = this.PrintOrderDataAccessService.AddNewToolpathsToPrintOrder(this.PrintOrderDataAccessService.PrintOrder.UnslicedToolpaths, unslicedToolpathsToAddFromRhino);
 
-        RhinoApp.WriteLine($"Added {areToolpathsAdded.Count} toolpaths.");
+        RhinoApp.WriteLine($"Added {addedToolpaths.Count} toolpaths.");
 
 
-        if (areToolpathsAdded.Count > 0)
+        if (addedToolpaths.Count > 0)
         {
             this.SelectedToolpath = unslicedToolpathsToAddFromRhino.Last();
         }
@@ -107,10 +107,10 @@ internal class ObjectManagerBlockViewModel : ViewModelBase, IObjectManagerBlockV
 
     private void RemoveSelectedToolpath(object value)
     {
-        var toolpathRemoved = this.SelectedToolpath.RhinoObjectReference.ObjectId.ToString();
+        var removedToolpathId = this.SelectedToolpath.RhinoObjectReference.ObjectId.ToString();
         this.PrintOrderDataAccessService.PrintOrder.UnslicedToolpaths.Remove(this.SelectedToolpath);
 
-        RhinoApp.WriteLine("Removed toolpath: " + toolpathRemoved + ".");
+        RhinoApp.WriteLine("Removed toolpath: " + removedToolpathId + ".");
     }
 
     private async void RemoveAllToolpaths(object value)

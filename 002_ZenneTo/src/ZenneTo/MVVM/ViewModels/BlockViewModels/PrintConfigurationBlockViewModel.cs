@@ -18,10 +18,10 @@ internal class PrintConfigurationBlockViewModel : ViewModelBase, IPrintConfigura
     public List<PrintMode> PrintModes { get; } = Enum.GetValues(typeof(PrintMode)).Cast<PrintMode>().ToList();
 
     public PrintConfigurationBlockViewModel(
-        IPrintConfigurationBlockView printConfigurationView,
+        IPrintConfigurationBlockView printConfigurationBlockView,
         IPrintOrderDataAccessService printOrderDataAccessService,
         IApplicationSettingsService applicationSettingsService,
-        IFeatureAvailibilityService featureAvailibilityService) : base(printConfigurationView)
+        IFeatureAvailibilityService featureAvailibilityService) : base(printConfigurationBlockView)
     {
         this.PrintOrderDataAccessService = printOrderDataAccessService;
         this.ApplicationSettingsService = applicationSettingsService;

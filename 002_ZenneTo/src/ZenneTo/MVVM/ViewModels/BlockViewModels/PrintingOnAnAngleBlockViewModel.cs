@@ -37,7 +37,7 @@ internal class PrintingOnAnAngleBlockViewModel : FeatureBlockViewModelBase, IPri
         this.ModalDialogService = modalDialogService;
     }
 
-    #region Compmand setup
+    #region Command setup
     public ICommand AddSquareGradientCommand { get; }
     public ICommand AddCircularGradientCommand { get; }
     public ICommand RemoveGradientCommand { get; }
@@ -106,11 +106,11 @@ internal class PrintingOnAnAngleBlockViewModel : FeatureBlockViewModelBase, IPri
 
     private void RemoveGradient(object value)
     {
-        var tmpGradient = this.SelectedGradient;
+        var removedGradient = this.SelectedGradient;
         this.RhinoInteractionService.RemoveGradientsFromRhinoInterface(new List<Gradient> { this.SelectedGradient });
 
         this.PrintingOnAngle.Gradients.Remove(this.SelectedGradient);
-        RhinoApp.WriteLine($"Removed gradient: {tmpGradient}");
+        RhinoApp.WriteLine($"Removed gradient: {removedGradient}");
     }
 
     private async void RemoveAllGradients(object value)

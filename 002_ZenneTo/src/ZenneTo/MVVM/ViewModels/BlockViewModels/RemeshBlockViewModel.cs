@@ -17,11 +17,11 @@ internal class RemeshBlockViewModel : FeatureBlockViewModelBase, IRemeshBlockVie
     private Toolpath selectedToolpath;
 
     public RemeshBlockViewModel(
-        IRemeshBlockView remeshBlokView,
+        IRemeshBlockView remeshBlockView,
         IPrintOrderDataAccessService printOrderDataAccessService,
         IRhinoInteractionService rhinoInteractionService,
         IApplicationSettingsService applicationSettingsService,
-        IFeatureAvailibilityService featureAvailibilityService) : base(remeshBlokView, featureAvailibilityService, Feature.Remesh)
+        IFeatureAvailibilityService featureAvailibilityService) : base(remeshBlockView, featureAvailibilityService, Feature.Remesh)
     {
         this.PrintOrderDataAccessService = printOrderDataAccessService;
         this.RhinoInteractionService = rhinoInteractionService;
@@ -57,11 +57,11 @@ internal class RemeshBlockViewModel : FeatureBlockViewModelBase, IRemeshBlockVie
     public void AddToolpaths(object value)
     {
         var unslicedToolpathsToAddFromRhino = this.RhinoInteractionService.GetToolpathsFromUserInput(this.ApplicationSettingsService.ApplicationSettings.ToolpathSettings, this.PrintOrder.PrintSettings.Features.Remesh.GetRemeshParameters());
-        var areToolpathsAdded = this.PrintOrderDataAccessService.AddNewToolpathsToPrintOrder(this.PrintOrder.UnslicedToolpaths, unslicedToolpathsToAddFromRhino);
+        var addedToolpaths = this.PrintOrderDataAccessService.AddNewToolpathsToPrintOrder(this.PrintOrder.UnslicedToolpaths, unslicedToolpathsToAddFromRhino);
 
-        RhinoApp.WriteLine($"Added {areToolpathsAdded.Count} toolpaths.");
+        RhinoApp.WriteLine($"Added {addedToolpaths.Count} toolpaths.");
 
-        if (areToolpathsAdded.Count > 0)
+        if (addedToolpaths.Count > 0)
         {
             this.SelectedToolpath = unslicedToolpathsToAddFromRhino.Last();
         }

@@ -35,16 +35,16 @@ public class PrisatiaPlugin : PlugIn
 	protected override LoadReturnCode OnLoad(ref string errorMessage)
 	{
 		Panels.RegisterPanel(Instance, typeof(WpfPanelHost), "Prisatia", PrisatiaSupport.Resources2.PrisatiaLogo());
-		RhinoApp.Idle += new EventHandler(OnRhinoIdle);
+		RhinoApp.Idle += OnRhinoIdle;
 		return base.OnLoad(ref errorMessage);
 	}
 
 	private void OnRhinoIdle(object sender, EventArgs e)
 	{
-		RhinoApp.Idle -= new EventHandler(OnRhinoIdle);
+		RhinoApp.Idle -= OnRhinoIdle;
 		try
 		{
-			Panels.OpenPanel(new Guid("A2BAECB6-CD72-4DCA-8D7A-E88C06852C60"));
+			Panels.OpenPanel(panelId);
 		}
 		catch (Exception ex)
 		{
@@ -66,9 +66,9 @@ public class PrisatiaPlugin : PlugIn
 		{
 			StartUpService.Shutdown();
 		}
-		catch (Exception ex2)
+		catch (Exception ex)
 		{
-			RhinoApp.WriteLine("Error shutting down StartUpService: " + ex2);
+			RhinoApp.WriteLine("Error shutting down StartUpService: " + ex);
 		}
 		base.OnShutdown();
 	}

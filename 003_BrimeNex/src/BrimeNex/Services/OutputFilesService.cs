@@ -592,7 +592,7 @@ namespace BrimeNex.Services
         {
             if (external == 0f)
             {
-                return defaultExternalAxisValue == false ? "0" : "9E+09";// Default value
+                return !defaultExternalAxisValue ? "0" : "9E+09";// Default value
             }
 
             return Math.Round(external, 3).ToString(CultureInfo.InvariantCulture);

@@ -11,16 +11,7 @@ namespace ZenneTo.MVVM.ViewModels.BlockViewModels
 {
     internal class ExportFileTypesBlockViewModel : ViewModelBase, IExportFileTypesBlockViewModel
     {
-        private ExportSettings exportSettings;
-
-        public ExportSettings ExportSettings
-        {
-            get => exportSettings;
-            private set
-            {
-                exportSettings = value;
-            }
-        }
+        public ExportSettings ExportSettings { get; private set; }
         public ICommand SetSaveLocationCommand { get; }
 
         private IApplicationSettingsService ApplicationSettingsService { get; }

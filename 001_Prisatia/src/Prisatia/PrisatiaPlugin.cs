@@ -11,24 +11,12 @@ public class PrisatiaPlugin : PlugIn
 {
 	private static readonly Guid panelId = new("A2BAECB6-CD72-4DCA-8D7A-E88C06852C60");
 
-	private static PrisatiaPlugin instance;
-
 	public PrisatiaPlugin()
 	{
 		Instance = this;
 	}
 
-	public static PrisatiaPlugin Instance
-	{
-		get
-		{
-			return instance;
-		}
-		private set
-		{
-			instance = value;
-		}
-	}
+	public static PrisatiaPlugin Instance { get; private set; }
 
 	public override PlugInLoadTime LoadTime => PlugInLoadTime.AtStartup;
 

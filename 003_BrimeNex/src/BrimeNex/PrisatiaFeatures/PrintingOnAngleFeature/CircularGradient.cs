@@ -67,7 +67,7 @@ namespace BrimeNex.PrisatiaFeatures.PrintingOnAngleFeature
 
       var quadrantFactor = CalculateQuadrantFactor(deltaX, deltaY);
 
-      var angle = (float)Math.Atan((float)Math.Abs((deltaY / deltaX)));
+      var angle = (float)Math.Atan((float)Math.Abs(deltaY / deltaX));
       // In the second and fourth quadrants the angle to the axis is mirrored before the quadrant factor is added
       if (deltaX * deltaY < 0)
       {
@@ -78,7 +78,7 @@ namespace BrimeNex.PrisatiaFeatures.PrintingOnAngleFeature
 
     private double CalculateVectorAngleForExceptions(double deltaX, double deltaY)
     {
-      var angle = Math.Atan((deltaY / deltaX));
+      var angle = Math.Atan(deltaY / deltaX);
       if (deltaX < 0)
       {
         return Math.PI;

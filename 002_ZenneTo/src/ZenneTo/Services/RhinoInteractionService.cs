@@ -47,7 +47,7 @@ internal class RhinoInteractionService : IRhinoInteractionService
             if (selectedObject.Object().ObjectType == ObjectType.Mesh)
             {
 
-                SubD subD = SubD.CreateFromMesh((selectedObject.Mesh().QuadRemesh(quadRemeshParameters)));          
+                SubD subD = SubD.CreateFromMesh(selectedObject.Mesh().QuadRemesh(quadRemeshParameters));          
                 var subDid = RhinoDoc.ActiveDoc.Objects.Add(subD);
                 var objRef = new ObjRef(RhinoDoc.ActiveDoc, subDid);
                 var toolpathSettings = new ToolpathSettings(defaultToolpathSettings.LayerHeight, defaultToolpathSettings.LayerWidth);
@@ -212,7 +212,7 @@ internal class RhinoInteractionService : IRhinoInteractionService
         RhinoDocument.Objects.Lock(ids.Last(), true);
 
         // Add the Guid to the document
-        double fontSize = (circle.Diameter) / ids.First().ToString().Length  * 1.5; // 1.5 is a magic number that works well;
+        double fontSize = circle.Diameter / ids.First().ToString().Length  * 1.5; // 1.5 is a magic number that works well;
         var textId = RhinoDocument.Objects.AddText(ids.First().ToString(), circle.Plane, fontSize, "Arial", false, false,
            TextJustification.TopLeft);
         RhinoDocument.Objects.Lock(textId, true);

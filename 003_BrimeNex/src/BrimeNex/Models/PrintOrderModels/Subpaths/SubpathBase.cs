@@ -42,17 +42,17 @@ namespace BrimeNex.Models.PrintOrderModels.Subpaths
         public Point3d EndPoint { get; set; }
 
         /// <summary>
-        /// Gets the RotatingSettings dependent subpath generation process.
+        /// Gets the PrintSettings dependent pixel generation process.
         /// </summary>
         /// <param name="printSettings">The PrintSettings to consider at the generation process.</param>
         public abstract void GeneratePixels(PrintSettings printSettings);
 
         /// <summary>
-        /// Generates subpaths depending on the PrintSettings.
+        /// Generates the pixels of the subpath depending on the PrintSettings.
         /// </summary>
         /// <param name="sliceLength">The maximum slice length to consider at the generation process.</param>
         /// <param name="rotatingZAxis">Whether the manipulator rotates around the Z axis.</param>
-        /// <param name="pixelType">The pixel type to set at the BeaconPixel given (Normal | CurveTransition |
+        /// <param name="pixelType">The pixel type to set at the generated pixels (Normal | CurveTransition |
         /// SliceTransition | ToolpathTransition | NoObject)</param>
         protected void GeneratePixelsForSubPath(double sliceLength, bool rotatingZAxis, PixelType pixelType = PixelType.NormalPixel)
         {

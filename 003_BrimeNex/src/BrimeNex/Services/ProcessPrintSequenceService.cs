@@ -32,7 +32,7 @@ internal class ProcessPrintSequenceService
             printOrder = ProcessGantryPrintSequence(printOrder);
         }
         
-        GenerateTheNextFromCurves(printOrder);
+        LinkEachCurveToTheNext(printOrder);
         
         stopWatch.Stop();
         
@@ -41,7 +41,7 @@ internal class ProcessPrintSequenceService
         return printOrder;
     }
 
-    private static void GenerateTheNextFromCurves(PrintOrder printOrder)
+    private static void LinkEachCurveToTheNext(PrintOrder printOrder)
     {
         Curve? prev = null;
         

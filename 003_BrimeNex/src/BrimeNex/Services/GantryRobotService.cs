@@ -33,7 +33,7 @@ public class GantryRobotService
 
     private const float InitialMaxWindowLength = 5000;
 
-    private const int RediscretizationSegmentCount = 1500;
+    private const int RediscretizationSegmentsPerMeter = 1500;
 
     public static void ExportTestData(PrintOrder printOrder, string filePath)
     {
@@ -98,9 +98,9 @@ public class GantryRobotService
         Log($"Gantry: step 2/7 complete - lazy Y path generated with {moveCount} deadband corrections.");
 
         Log("Gantry: step 3/7 - maximizing per-axis smoothing windows.");
-        var xResult = SearchOptimalWindow(pixels, GantryAxis.X, RobotArmRangeRadiusX, RediscretizationSegmentCount);
-        var yResult = SearchOptimalWindow(pixels, GantryAxis.Y, RobotArmRangeRadiusY, RediscretizationSegmentCount);
-        var zResult = SearchOptimalWindow(pixels, GantryAxis.Z, RobotArmRangeRadiusZ, RediscretizationSegmentCount);
+        var xResult = SearchOptimalWindow(pixels, GantryAxis.X, RobotArmRangeRadiusX, RediscretizationSegmentsPerMeter);
+        var yResult = SearchOptimalWindow(pixels, GantryAxis.Y, RobotArmRangeRadiusY, RediscretizationSegmentsPerMeter);
+        var zResult = SearchOptimalWindow(pixels, GantryAxis.Z, RobotArmRangeRadiusZ, RediscretizationSegmentsPerMeter);
         Log($"Gantry: step 3/7 complete - using X={xResult.WindowLength:F0}mm, " +
                   $"Y={yResult.WindowLength:F0}mm, Z={zResult.WindowLength:F0}mm smoothing windows.");
 

@@ -213,36 +213,36 @@ internal class ProcessPrintSequenceService
         double curveParameter;
         // open curves of the own toolpath can only be passed over while a closed curve or a curve of another toolpath is left
         var otherCandidateIsLeft = curves.Any(c => c.RhinoCurve.IsClosed || c.ParentToolpath != curCurve.ParentToolpath);
-        foreach (var tempCurve in curves)
+        foreach (var candidateCurve in curves)
         {
             double dist;
-            if (!tempCurve.RhinoCurve.IsClosed)
+            if (!candidateCurve.RhinoCurve.IsClosed)
             {
                 // eliminate curves from own compoundcurve/toolpath, curve.ParentToolpath is same reference as curCurve.ParentToolpath when curves are from same toolpath
-                if (tempCurve.ParentToolpath == curCurve.ParentToolpath && otherCandidateIsLeft)
+                if (candidateCurve.ParentToolpath == curCurve.ParentToolpath && otherCandidateIsLeft)
                 {
                     continue;
                 }
                 
-                dist = tempCurve.RhinoCurve.PointAtStart.DistanceTo(curCurve.EndPoint);
-                tempCurve.RhinoCurve.ClosestPoint(curCurve.EndPoint, out curveParameter);
-                if (tempCurve.RhinoCurve.PointAtEnd.DistanceTo(curCurve.EndPoint) < dist)
+                dist = candidateCurve.RhinoCurve.PointAtStart.DistanceTo(curCurve.EndPoint);
+                candidateCurve.RhinoCurve.ClosestPoint(curCurve.EndPoint, out curveParameter);
+                if (candidateCurve.RhinoCurve.PointAtEnd.DistanceTo(curCurve.EndPoint) < dist)
                 {
-                    dist = tempCurve.RhinoCurve.PointAtEnd.DistanceTo(curCurve.EndPoint);
-                    tempCurve.RhinoCurve.ClosestPoint(curCurve.EndPoint, out curveParameter);
+                    dist = candidateCurve.RhinoCurve.PointAtEnd.DistanceTo(curCurve.EndPoint);
+                    candidateCurve.RhinoCurve.ClosestPoint(curCurve.EndPoint, out curveParameter);
                 }
             }
             else
             {
-                tempCurve.RhinoCurve.ClosestPoint(curCurve.EndPoint, out curveParameter);
-                dist = curCurve.EndPoint.DistanceTo(tempCurve.RhinoCurve.PointAt(curveParameter));
+                candidateCurve.RhinoCurve.ClosestPoint(curCurve.EndPoint, out curveParameter);
+                dist = curCurve.EndPoint.DistanceTo(candidateCurve.RhinoCurve.PointAt(curveParameter));
             }
             
             if (closestCurve == null || dist < closestDist)
             {
                 closestCurveParameter = curveParameter;
                 closestDist = dist;
-                closestCurve = tempCurve;
+                closestCurve = candidateCurve;
             }
         }
         
@@ -353,12 +353,12 @@ internal class ProcessPrintSequenceService
             var prevZ = Math.Round(currZ - layerHeight, 2);
             var slice = new Slice(currZ, toolpath);
             
-            foreach (var tempSlice in slices)
+            foreach (var sourceSlice in slices)
             {
-                var tempSliceZValue = Math.Round(tempSlice.ZValue, 2);
-                if (tempSliceZValue <= currZ && tempSliceZValue > prevZ)
+                var sourceSliceZValue = Math.Round(sourceSlice.ZValue, 2);
+                if (sourceSliceZValue <= currZ && sourceSliceZValue > prevZ)
                 {
-                    slice.Curves.AddRange(tempSlice.Curves);
+                    slice.Curves.AddRange(sourceSlice.Curves);
                 }
             }
             

@@ -220,13 +220,13 @@ public class GantryRobotService
 
     private static double DistancePixelsTCP(Pixel a, Pixel b)
     {
-        var ax = a.X + a.E1;
-        var ay = a.Y + a.E2;
-        var az = a.Z + a.E3;
+        var ax = a.X;
+        var ay = a.Y;
+        var az = a.Z;
         
-        var bx = b.X + b.E1;
-        var by = b.Y + b.E2;
-        var bz = b.Z + b.E3;
+        var bx = b.X;
+        var by = b.Y;
+        var bz = b.Z;
         
         var dx = ax - bx;
         var dy = ay - by;

@@ -9,8 +9,8 @@ namespace BrimeNex.Services
 {
     internal class GeneratePixelsService
     {
-        // The E5 contract is currentLayer * 10000 + totalLayers up to 9999, so currentLayer must stay <= 1677.
-        private const int MaxCurrentLayer = 1677;
+        // The E5 contract is currentLayer * 10000 + totalLayers up to 9999, so currentLayer must stay <= 1676 for the packed value to stay within float's exact integers (2^24).
+        private const int MaxCurrentLayer = 1676;
         private const int MaxTotalLayers = 9999;
         private const int LayerPackingMultiplier = 10_000;
         private const double CoincidentPixelTolerance = 0.01;

@@ -34,7 +34,9 @@ namespace BrimeNex.Services
                             // If in same toolpath but next slice
                             else if (AreCurvesInSameToolpath(curve, curve.Next) && !AreCurvesInSameSlice(curve, curve.Next))
                             {
-                                curve.EndPoint = curve.RhinoCurve.PointAtLength(curve.RhinoCurve.GetLength() - printOrder.PrintSettings.TransitionWidth);
+                                // A curve no longer than the transition width keeps its whole length, as GenerateSubpathsService cuts no gap in it
+                                var gapLength = curve.RhinoCurve.GetLength() > printOrder.PrintSettings.TransitionWidth ? printOrder.PrintSettings.TransitionWidth : 0;
+                                curve.EndPoint = curve.RhinoCurve.PointAtLength(curve.RhinoCurve.GetLength() - gapLength);
                                 curve.Transition = new SliceTransition(curve.EndPoint, curve.Next.StartPoint, printOrder.PrintSettings.TransitionWidth, toolpath.ToolpathSettings.LayerHeight);
                             }
                             else

@@ -253,7 +253,7 @@ namespace BrimeNex.Services
             foreach (var toolpath in printOrder.Toolpaths)
             {
                 output.AppendLine($"extruderspeed({toolpath.ToolpathSettings.LayerWidth.ToString(CultureInfo.InvariantCulture)},{toolpath.ToolpathSettings.LayerHeight.ToString(CultureInfo.InvariantCulture)},{mpf.MaterialNumberOne.ToString(CultureInfo.InvariantCulture)})\n");
-                output.AppendLine(GenerateSettings(printOrder, ";"));
+                output.AppendLine(GenerateSettings(toolpath, ";"));
 
                 var sliceCount = 0;
 

@@ -200,7 +200,7 @@ internal class ProcessPrintSequenceService
         }
         else
         {
-            return FindNextCurveFromGivenPoint(curves, originCurve.StartPoint);
+            return FindNextCurveFromGivenPoint(curves, originCurve.EndPoint);
         }        
     }
     private static Curve FindNextCurveSplitLayer(List<Curve> curves, Curve curCurve)

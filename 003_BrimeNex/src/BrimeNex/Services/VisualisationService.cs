@@ -15,7 +15,7 @@ namespace BrimeNex.Services
         public static void UpdateVisualisationLayers(PrintOrder printOrder, Rhino.RhinoDoc doc)
         {
 
-            doc = Rhino.RhinoDoc.ActiveDoc;
+            doc ??= Rhino.RhinoDoc.ActiveDoc;
 
             if (doc == null)
             {

@@ -15,6 +15,7 @@ namespace BrimeNex.Models.PrintOrderModels
     {
         private double objectHeight;
         private int layerCount;
+        private ToolpathSettings toolpathSettings;
 
         /// <summary>
         /// Initializes a new instance of the Toolpath class with the specified settings and object reference.
@@ -27,14 +28,25 @@ namespace BrimeNex.Models.PrintOrderModels
             RhinoObjectReference = rhinoObjectReference ?? throw new ArgumentNullException(nameof(rhinoObjectReference));
             objectHeight = CalcObjectHeight(rhinoObjectReference);
             LayerCount = (int)(ObjectHeight / toolpathSettings.LayerHeight);
-
-            ToolpathSettings.PropertyChanged += ToolpathSettings_PropertyChanged;
         }
 
         /// <summary>
         /// Gets or sets the toolpath settings.
         /// </summary>
-        public ToolpathSettings ToolpathSettings { get; set; }
+        public ToolpathSettings ToolpathSettings
+        {
+            get { return toolpathSettings; }
+            set
+            {
+                if (toolpathSettings != null)
+                {
+                    toolpathSettings.PropertyChanged -= ToolpathSettings_PropertyChanged;
+                }
+
+                toolpathSettings = value;
+                toolpathSettings.PropertyChanged += ToolpathSettings_PropertyChanged;
+            }
+        }
 
         /// <summary>
         /// Gets or sets the list of slices.

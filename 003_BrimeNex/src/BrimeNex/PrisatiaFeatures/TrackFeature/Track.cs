@@ -25,6 +25,7 @@ namespace BrimeNex.PrisatiaFeatures.TrackFeature
       this.TrackLength = 1;
       this.StartOffset = 0;
       this.RollingAverage = 10;
+      this.DeadbandRadius = 0;
     }
   }
 }

@@ -53,7 +53,7 @@ namespace ZenneTo.Services
                 Features.ResetAllFeatures();
                 Features.GantryRobot.PrintbedHeight = this.ApplicationSettingsService.ApplicationSettings.DefaultPrintbedHeight;
                 Features.GantryRobot.ToolLength = this.ApplicationSettingsService.ApplicationSettings.DefaultToolLength;
-                ResetVisualisationLayers(printOrder.VisualisationLayers);
+                InitializeVisualisationLayers(this.ApplicationSettingsService.ApplicationSettings.VisualisationSettings);
 
             }
             else

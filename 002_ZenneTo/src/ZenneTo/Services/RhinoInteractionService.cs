@@ -189,6 +189,7 @@ internal class RhinoInteractionService : IRhinoInteractionService
 
         if (result2 != Rhino.Commands.Result.Success)
         {
+            RhinoDocument.Objects.Delete(ids.First(), true);
             ApplicationSettings.ModelAidSettings.Osnap = osnapSetting;
             throw new ArgumentException("result");
         }
@@ -309,14 +310,15 @@ internal class RhinoInteractionService : IRhinoInteractionService
 
     public Guid AddStartpoint(PrintOrder printOrder, Guid currentStartingPointGuid)
     {
+        // Create new starting point
+        Point3d startingPointFromUserInput = GetStartpointFromUserInput();
+
         // Remove previously selected starting point
         if (currentStartingPointGuid != Guid.Empty && RhinoDocument.Objects.FindGeometry(currentStartingPointGuid) != null)
         {
             RhinoDocument.Objects.Delete(currentStartingPointGuid, true);
         }
 
-        // Create new starting point
-        Point3d startingPointFromUserInput = GetStartpointFromUserInput();
         printOrder.PrintSettings.StartingPoint = startingPointFromUserInput;
 
         return RhinoDocument.Objects.AddPoint(startingPointFromUserInput);

@@ -35,9 +35,9 @@ namespace ZenneTo.MVVM.BaseClasses
             else
             {
                 RotateButton(0, -90);
+                expandedHeight = contentPanel.ActualHeight;
                 CollapseOrExpandPanel(expandedHeight, 0);
 
-                expandedHeight = contentPanel.ActualHeight;
                 isCollapsed = true;
             }
         }

@@ -221,7 +221,7 @@ namespace ZenneTo.MVVM.ViewModels
 
         private void PrintOrder_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            float percentPerStatus = 100 / Enum.GetNames(typeof(SliceStatus)).Length;
+            float percentPerStatus = 100f / Enum.GetNames(typeof(SliceStatus)).Length;
 
             if (e.PropertyName == nameof(PrintOrder.SliceStatus))
             {

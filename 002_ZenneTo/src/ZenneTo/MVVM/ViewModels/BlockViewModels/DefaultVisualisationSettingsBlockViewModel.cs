@@ -112,7 +112,7 @@ namespace ZenneTo.MVVM.ViewModels.BlockViewModels
 
         private Color ShowColorPickerDialog(Color currentColor)
         {
-            ColorDialog colorPicker = new()
+            using ColorDialog colorPicker = new()
             {
                 AllowFullOpen = true, // Show custom color picker
                 SolidColorOnly = true, // Only show solid colors

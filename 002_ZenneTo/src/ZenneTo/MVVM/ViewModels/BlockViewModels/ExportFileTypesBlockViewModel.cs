@@ -28,7 +28,7 @@ namespace ZenneTo.MVVM.ViewModels.BlockViewModels
 
         private void SetSaveLocation(object value)
         {
-            var folderDialog = new FolderBrowserDialog
+            using var folderDialog = new FolderBrowserDialog
             {
                 SelectedPath = ExportSettings.SaveLocation
             };

@@ -50,7 +50,7 @@ internal class LicenseSettingsBlockViewModel : ViewModelBase, ILicenseSettingsBl
         }
         catch (System.NullReferenceException)
         {
-            this.licenseKey = "Not Validated";
+            this.LicenseKey = "Not Validated";
         }
         finally
         {

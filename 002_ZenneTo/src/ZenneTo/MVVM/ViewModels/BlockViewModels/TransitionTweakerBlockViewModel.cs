@@ -30,7 +30,7 @@ namespace ZenneTo.MVVM.ViewModels.BlockViewModels
         public TransitionTweaker TransitionTweaker { get; }
 
         public List<PixelType> PixelTypes => Enum.GetValues(typeof(PixelType)).Cast<PixelType>().ToList();
-        public PixelType SelectedPixelType { get; set; }
+        public PixelType? SelectedPixelType { get; set; }
         public PixelType PixelTypeToAdd { get; set; }
 
 
@@ -53,11 +53,11 @@ namespace ZenneTo.MVVM.ViewModels.BlockViewModels
         }
         private bool CanSelectedPixelBeRemoved(object value)
         {
-            return true;
+            return SelectedPixelType.HasValue;
         }
         private void RemoveSelectedPixelType(object value)
         {
-            TransitionTweaker.PixelsTypesToDisablePumping.Remove(SelectedPixelType);
+            TransitionTweaker.PixelsTypesToDisablePumping.Remove(SelectedPixelType.Value);
         }
     }
 }

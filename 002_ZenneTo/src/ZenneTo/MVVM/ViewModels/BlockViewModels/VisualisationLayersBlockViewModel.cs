@@ -123,7 +123,7 @@ namespace ZenneTo.MVVM.ViewModels.BlockViewModels
         /// <returns>User's choice or Color.Empty.</returns>
         private Color ShowColorPickerDialog()
         {
-            ColorDialog colorDialog = new ColorDialog
+            using ColorDialog colorDialog = new ColorDialog
             {
                 AllowFullOpen = true,
                 SolidColorOnly = true

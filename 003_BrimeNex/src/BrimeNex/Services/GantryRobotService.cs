@@ -220,17 +220,9 @@ public class GantryRobotService
 
     private static double DistancePixelsTCP(Pixel a, Pixel b)
     {
-        var ax = a.X;
-        var ay = a.Y;
-        var az = a.Z;
-        
-        var bx = b.X;
-        var by = b.Y;
-        var bz = b.Z;
-        
-        var dx = ax - bx;
-        var dy = ay - by;
-        var dz = az - bz;
+        var dx = a.X - b.X;
+        var dy = a.Y - b.Y;
+        var dz = a.Z - b.Z;
         
         return Math.Sqrt(dx * dx + dy * dy + dz * dz);
     }

@@ -35,8 +35,8 @@ namespace BrimeNex.Services
                             else if (AreCurvesInSameToolpath(curve, curve.Next) && !AreCurvesInSameSlice(curve, curve.Next))
                             {
                                 // A curve no longer than the transition width keeps its whole length, as GenerateSubpathsService cuts no gap in it
-                                var gapLength = curve.RhinoCurve.GetLength() > printOrder.PrintSettings.TransitionWidth ? printOrder.PrintSettings.TransitionWidth : 0;
-                                curve.EndPoint = curve.RhinoCurve.PointAtLength(curve.RhinoCurve.GetLength() - gapLength);
+                                var curveLength = curve.RhinoCurve.GetLength();
+                                curve.EndPoint = curve.RhinoCurve.PointAtLength(curveLength > printOrder.PrintSettings.TransitionWidth ? curveLength - printOrder.PrintSettings.TransitionWidth : curveLength);
                                 curve.Transition = new SliceTransition(curve.EndPoint, curve.Next.StartPoint, printOrder.PrintSettings.TransitionWidth, toolpath.ToolpathSettings.LayerHeight);
                             }
                             else
